@@ -1,0 +1,26 @@
+namespace Galdezo.NObject
+{
+    public class BoolElement : OqlElement
+    {
+        public BoolElement()
+            : base("BoolElement")
+        {
+        }
+
+        public static OqlElement New(OqlElement element)
+        {
+            return element;
+        }
+
+        public static implicit operator QueryCondition(BoolElement element)
+        {
+            QueryCondition boolExpression = new QueryCondition();
+            EmptyElement node = new EmptyElement();
+            node.Operator = Operators.Criteria;
+            element.Operator = Operators.Criteria;
+            node.Children.Add(element);
+            boolExpression.PrevNode = node;
+            return boolExpression;
+        }
+    }
+}

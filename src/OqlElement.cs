@@ -1,0 +1,640 @@
+using System; 
+using System.Xml; 
+using System.Data.OleDb; 
+using System.Data.OracleClient; 
+using System.Collections; 
+
+namespace Galdezo.NObject
+{
+	/// <summary>
+	/// OQL ID 를 표현한다. 
+	/// </summary>
+	public class OqlElement
+	{
+		//= 생성자 =//
+		protected OqlElement(string name)
+		{
+			_strName = name;
+		}
+
+		protected OqlElement(string name, bool needChildren) : this(name)
+		{
+			_bNeedChildren = needChildren;
+		}
+
+		private OqlElement() : this("Element"){} 
+
+		#region - protected virtual void DoCloneData(OqlElement newElement) -
+		protected virtual void DoCloneData(OqlElement newElement)
+		{
+			newElement._strName = _strName; 
+			newElement._oqlOperator = _oqlOperator; 
+		}
+		#endregion
+
+		#region - protected virtual OqlElement DoNewElement() -
+		protected virtual OqlElement DoNewElement()
+		{
+			return new OqlElement();
+		}
+		#endregion
+
+
+		//= 유틸리티 =//
+
+		#region - internal OqlElement Clone() -
+		internal OqlElement Clone()
+		{
+			OqlElement newOql = DoNewElement();
+			DoCloneData(newOql);
+
+			this.Children.Append( newOql );
+			
+			return newOql;
+		}
+		#endregion
+
+		//= 내부함수 =//
+
+		#region - internal virtual OqlElementList CreateChildList() -
+		internal virtual OqlElementList CreateChildList()
+		{
+			return new OqlElementList( this );
+		}
+		#endregion
+
+		#region - internal OqlElement CreateElement() -
+		internal OqlElement CreateElement()
+		{
+			return DoNewElement();
+		}
+		#endregion
+
+		#region - internal string GetName() -
+		internal string GetName()
+		{
+			return _strName;
+		}
+		#endregion
+
+		#region - internal OqlOperator GetOperator() -
+		internal OqlOperator GetOperator()
+		{
+			return _oqlOperator;
+		}
+		#endregion
+
+		#region - internal virtual string GetSqlName() -
+		internal virtual string GetSqlName()
+		{
+			return string.Empty;
+		}
+		#endregion
+
+		#region - internal void SetOperator(OqlOperator value) -
+		internal void SetOperator(OqlOperator value)
+		{
+			_oqlOperator = value;
+		}
+		#endregion
+
+		#region - internal string Name { get; } -
+		internal string Name
+		{
+			get{ return GetName(); }
+		}
+		#endregion
+
+		#region - internal OqlOperator Operator -
+		internal OqlOperator Operator
+		{
+			get{ return GetOperator(); }
+			set{ SetOperator(value); }
+		}
+		#endregion
+
+		#region - internal string SqlName {  get;  } -
+		internal string SqlName {get{return this.GetSqlName();}}
+		#endregion
+
+		#region - internal virtual void AcceptOperator(Visitor visitor) -
+		internal virtual void AcceptOperator(Visitor visitor)
+		{		
+			this.Operator = visitor.Visit(this.Operator) as OqlOperator;
+		}
+		#endregion
+
+		#region - internal void AcceptVisitor(Visitor visitor) -
+		internal void AcceptVisitor(Visitor visitor)
+		{
+			visitor.Visit(this);
+		}
+		#endregion
+
+		#region - internal void AcceptDetailed(Visitor visitor) -
+		internal void AcceptDetailed(Visitor visitor)
+		{
+			visitor.BeginVisit(this);
+			this.AcceptOperator(visitor);
+			visitor.EndVisit(this);
+		}
+		#endregion
+
+		#region - internal void Accept(Visitor visitor) -
+		internal void Accept(Visitor visitor)
+		{
+			this.AcceptVisitor(visitor);
+			this.AcceptDetailed(visitor);
+		}
+		#endregion
+
+		#region - internal OqlElementList GetChildList() -
+		internal OqlElementList GetChildList()
+		{
+			if( children == null )
+			{	
+				children = this.CreateChildList(); 
+			}
+			return children;
+		}
+		#endregion
+
+		#region - internal bool ChildrenExist() -
+		internal bool ChildrenExist()
+		{
+			return Children.Count > 0;
+		}
+		#endregion
+
+		#region - internal int GetIndex() -
+		internal int GetIndex()
+		{
+			OqlElementList instance = this.Owner;
+			
+			if(instance != null)
+			{
+				return this.Owner.IndexOf(this);
+			}
+			else
+			{
+				return -1;
+			}		
+		}
+		#endregion
+
+		#region - internal bool CheckIsRoot() -
+		internal bool CheckIsRoot()
+		{
+			return this.Parent == null;
+		}
+		#endregion
+
+		#region - internal bool CheckIsSplit() -
+		internal bool CheckIsSplit()
+		{
+			return Operator.Symbol.Replace("\r\n","") == String.Empty;
+		}
+		#endregion
+
+		#region - internal int ComputeLevel() -
+		internal int ComputeLevel()
+		{
+			if(this.IsRoot )
+			{
+				return 0;
+			}
+			return this.Parent.Level + 1;					
+		}
+		#endregion		
+
+		#region - internal int ComputeLevel2() -
+		internal int ComputeLevel2()
+		{
+			if(this.IsRoot)
+			{
+				return 0 ;
+			}
+
+			if(this.Parent.IsSplit == true)
+			{
+				return this.Parent.Level2 ;
+			}
+			
+			if(this.Parent != null 
+				&& this.Operator.PriorityNo == this.Parent.Operator.PriorityNo
+				)
+			{
+				return this.Parent.Level2 ;
+			}
+			
+			return this.Parent.Level2 + 1;
+		}
+		#endregion
+
+		#region - internal bool GetNeedChildren() -
+		internal bool GetNeedChildren()
+		{
+			return _bNeedChildren;
+		}
+		#endregion
+
+		#region - internal OqlElementList GetOwner() -
+		internal OqlElementList GetOwner()
+		{
+			return _oqlOwner;
+		}
+		#endregion
+
+		#region - internal OqlElement GetParent() -
+		internal OqlElement GetParent()
+		{
+			if(this.Owner != null)
+			{
+				return this.Owner.Parent;
+			}
+			return null;
+		}
+		#endregion
+
+		#region - internal OqlElement GetRoot() -
+		internal OqlElement GetRoot()
+		{
+			OqlElement instance = this ; 
+
+			while(instance.Parent != null)
+			{
+				instance = instance.Parent;
+			}
+			
+			return instance ;
+		}
+		#endregion 
+
+		#region - internal OqlElement GetNextSibling() -
+		internal OqlElement GetNextSibling()
+		{
+			if(GetParent() != null && GetIndex() != GetParent().GetChildList().Count - 1)
+			{
+				return GetParent().Children[GetIndex() + 1];
+			}
+			return null;
+		}
+		#endregion
+            
+		#region - internal OqlElement FindDescendant(Type type) -
+		internal OqlElement FindDescendant(Type type)
+		{
+			foreach(OqlElement oql in Children)
+			{ 
+				if(oql.GetType() == type) 
+				{
+					return oql;
+				} 
+
+				OqlElement result = oql.FindDescendant(type); 
+				if(result != null)
+				{ 
+					return result;
+				} 
+			} 
+
+			return null;
+		}
+		#endregion
+
+		#region - internal void SetOwner(OqlElementList value) -
+		internal void SetOwner(OqlElementList value)
+		{
+			if(_oqlOwner != null && value != null)
+			{
+				_oqlOwner.Remove(this);
+			}
+			_oqlOwner = value;
+		}
+		#endregion
+
+		#region - internal OqlElementList Children { get; } -
+		internal OqlElementList Children
+		{
+			get { return GetChildList(); }
+		}
+		#endregion
+
+		#region - internal bool HasChildren {get;}  -
+		internal bool HasChildren
+		{
+			get { return ChildrenExist(); }
+		}
+		#endregion
+
+		#region - internal int Index { get; } -
+		internal int Index 
+		{
+			get { return GetIndex(); }
+		}
+		#endregion
+
+		#region - internal bool IsRoot { get; } -
+		internal bool IsRoot
+		{
+			get{ return CheckIsRoot(); }
+		}
+		#endregion
+
+		#region - internal bool IsSplit {get;} -
+		internal bool IsSplit
+		{
+			get{ return CheckIsSplit(); }
+		}
+		#endregion
+
+		#region - internal int Level { get; } -
+		internal int Level
+		{
+			get { return ComputeLevel(); }
+		}
+		#endregion		
+
+		#region - internal int Level2 {get;} -
+		internal int Level2
+		{
+			get { return ComputeLevel2(); }
+		}
+		#endregion
+
+		#region - internal bool NeedChildren { get; } -
+		internal bool NeedChildren
+		{			
+			get{ return GetNeedChildren(); }
+		}
+		#endregion
+
+		#region - internal OqlElementList Owner -
+		internal OqlElementList Owner
+		{
+			get{ return GetOwner(); }
+			set{ SetOwner(value); }
+		}
+		#endregion
+
+		#region - internal OqlElement Parent -
+		internal OqlElement Parent
+	    {
+		    get { return GetParent(); }
+	    }
+		#endregion
+
+		#region - internal  OqlElement Root -
+		internal  OqlElement Root 
+		{
+			get { return GetRoot(); }
+		}
+		#endregion 
+
+		private OqlElementList children 		= null; 
+		private string     _strName			= String.Empty;
+		private bool       _bNeedChildren	= false;
+		private OqlOperator _oqlOperator		= null;
+		private OqlElementList _oqlOwner		= null; 
+	}
+	
+	internal partial class OqlElementList : CollectionBase
+	{
+		#region - internal OqlElementList(OqlElement owner) -
+		internal OqlElementList(OqlElement owner) 
+		{
+			oqlOwner = owner;			
+		}
+		#endregion
+		private OqlElement oqlOwner = null; 
+
+		protected override void OnInsertComplete(int index, object value)
+		{
+			base.OnInsertComplete (index, value);
+
+			(value as OqlElement).Owner = this;
+		}
+
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			base.OnRemoveComplete (index, value);
+
+			(value as OqlElement).Owner = null; 
+		}
+
+		protected override void OnSetComplete(int index, object oldValue, object newValue)
+		{
+			base.OnSetComplete (index, oldValue, newValue);
+
+			(oldValue as OqlElement).Owner = null; 
+			(newValue as OqlElement).Owner = this; 
+		}
+	}
+
+	/// <summary>
+	/// 속성의 요소들이 되는 엘리먼트들. 
+	/// </summary>
+	internal class PropertyBase : ISchemaItem
+	{
+		private string _strName = string.Empty;
+
+		protected PropertyBase(string name)
+		{
+			_strName = name;
+		}
+
+		#region - public string Name { get; } -
+		public string Name
+		{
+			get{ return _strName; }
+		}
+		#endregion
+
+		#region - public XmlElement ToXmlProperty(XmlDocument document) -
+		public XmlElement ToXmlProperty(XmlDocument document)
+		{
+			XmlElement  xmlProperty = OqlXmlNames.CreatePropertyElement(document, Name); 
+			DoAttributesToXml(xmlProperty);
+
+			return xmlProperty;
+		}
+		#endregion
+		#region - protected virtual void DoAttributesToXml(XmlElement xmlProperty) -
+		protected virtual void DoAttributesToXml(XmlElement xmlProperty)
+		{
+		}
+		#endregion
+
+		#region - public ISchemaItem FromXmlProperty (XmlElement xmlProperty)
+		public ISchemaItem FromXmlProperty(XmlElement xmlProperty)
+		{
+			DoXmlToAttributes(xmlProperty);
+			return this;
+		}
+		#endregion
+		#region - protected virtual void DoXmlToAttributes(XmlElement xmlProperty) -
+		protected virtual void DoXmlToAttributes(XmlElement xmlProperty)
+		{
+		}
+		#endregion
+
+		#region - public string ToSqlString() -
+		public string ToSqlString()
+		{
+			return DoToSqlString();
+		}
+		#endregion
+
+		#region - public string ToSqlString(ISqlBuilder sqlBuilder) -
+		public string ToSqlString(ISqlBuilder sqlBuilder)
+		{
+			return DoToSqlString(sqlBuilder);
+		}
+		#endregion
+
+		#region - protected virtual string DoToSqlString() -
+		protected virtual string DoToSqlString()
+		{
+			return string.Empty;
+		}
+		#endregion
+
+		#region - protected virtual string DoToSqlString(ISqlBuilder sqlBuilder) -
+		protected virtual string DoToSqlString(ISqlBuilder sqlBuilder)
+		{
+			return string.Empty;
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// 추적 가능한 이름을 가진 Expression 개체 
+	/// </summary>
+	internal partial class OqlOperator : PropertyBase
+	{	
+		#region - internal static readonly string OperatorPrefix -
+		internal static readonly string OperatorPrefix		 = "Operator:";
+		#endregion			
+
+		private int    _nPriority;
+		private bool   _isAddictive		= false;
+		private bool   _bNeedParentheses	= false;
+		private bool   _bNeedChildren		= false;
+		private string _strSymbol			= string.Empty;
+		
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator)
+			: this(sqlOperator)
+		{
+			hashtable.Add(sqlOperator, this);
+		}
+		#endregion			
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol)
+			: this(hashtable, sqlOperator)
+		{
+			_nPriority = nonPriority;
+			_strSymbol = symbol;
+		}
+		#endregion
+
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren ) 
+			:this(hashtable, sqlOperator, nonPriority,symbol) 
+		{
+			_bNeedChildren	= needChildren;
+		}
+		#endregion	
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses) 
+			: this(hashtable, sqlOperator, nonPriority, symbol, needChildren) 
+		{
+			_bNeedParentheses = needParentheses;
+		}
+		#endregion
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses, bool isCalc) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses, bool isCalc) 
+			: this(hashtable, sqlOperator, nonPriority, symbol, needChildren, needParentheses) 
+		{
+			_isAddictive = isCalc;
+		}
+		#endregion
+		
+		#region - internal OqlOperator(string sqlOperator) -
+		internal  OqlOperator(string sqlOperator)
+			: base(OperatorPrefix + sqlOperator)
+		{
+		}
+		#endregion
+
+		#region - protected override void DoAttributesToXml(XmlElement xmlElement) -
+		protected override void DoAttributesToXml(XmlElement xmlElement)
+		{
+			base.DoAttributesToXml (xmlElement);
+		}
+		#endregion
+
+		#region - protected override void DoXmlToAttributes(XmlElement xmlElement) -
+		protected override void DoXmlToAttributes(XmlElement xmlElement)
+		{
+			base.DoXmlToAttributes (xmlElement);
+		}
+		#endregion
+	}
+
+	#region - internal class Visitor -
+	internal partial class Visitor
+	{
+		protected Visitor()
+		{
+		}
+	}
+	#endregion
+
+	#region - internal class OqlXmlNames -
+	internal partial class OqlXmlNames
+	{
+
+		#region - private OqlXmlNames() -
+		private OqlXmlNames(){}
+		#endregion
+
+		internal static readonly string ElementTagName		= "OQL_Element"; 
+		internal static readonly string ElementsTagName		= "OQL_Elements"; 
+		internal static readonly string PropertyTagName		= "OQL_Property"; 
+		internal static readonly string PropertiesTagName	= "OQL_Properties"; 
+		internal static readonly string NameAttribute		= "__NAME__"; 
+		internal static readonly string VersionAttribute	= "__Version__"; 
+		internal static readonly string FormatVersion		= "1.0"; 
+	}
+	#endregion
+
+	#region - internal class PathVisitor -
+	internal class PathVisitor : Visitor
+	{
+		private ElementStack _stack = new ElementStack();
+
+		internal PathVisitor()
+		{
+		}
+	}
+	#endregion
+	#region - internal class ElementStack -
+	internal class ElementStack : System.Collections.Stack
+	{
+		internal ElementStack()
+		{
+		}
+	}
+	#endregion
+	#region - internal class TraversalVisitor -
+	internal class TraversalVisitor : Visitor
+	{
+		private ElementStack _stack = new ElementStack();
+
+		internal TraversalVisitor()
+		{
+		}
+	}
+	#endregion
+}

@@ -1,0 +1,6 @@
+namespace Galdezo.NObject
+{
+	public class OqlQuery: OqlMeta
+	{
+	}
+}

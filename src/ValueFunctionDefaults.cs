@@ -1,0 +1,10 @@
+namespace Galdezo.NObject
+{
+	internal class ValueFunctionDefaults : FunctionBase
+	{
+		internal ValueFunctionDefaults()
+		{
+		}
+
+	}
+}
