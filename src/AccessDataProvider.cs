@@ -5,6 +5,15 @@ namespace Galdezo.NObject
 	/// </summary>
 	public class AccessDataProvider : DataProvider
 	{
+		/// <param name="connectionProvider"></param>
+		public AccessDataProvider(ConnectionProviderBase connectionProvider):base(connectionProvider)
+		{}
+
+		/// <param name="connectionProvider"></param>
+		/// <param name="useLocalCache"></param>
+		public AccessDataProvider(ConnectionProviderBase connectionProvider,bool useLocalCache):base(connectionProvider,useLocalCache)
+		{}
+
 		#region Create SqlBuilder
 		// ***************************************
 

@@ -85,16 +85,16 @@ namespace Galdezo.NObject
             }
 
             bool isJoinAsParentField = Object.ReferenceEquals(relation.getParentTable(), tableInfo1);
-            FieldInfo paField = relation.GetFieldInfoPairs().GetJoin(0).GetMaster() as FieldInfo;
-            FieldInfo chField = relation.GetFieldInfoPairs().GetJoin(0).GetDetail() as FieldInfo;
-            if (relation.GetFieldInfoPairs().GetJoinCount() > 1)
+            FieldInfo paField = relation.GetFieldInfoPairs().GetFieldInfoPairAt(0).GetParentField() as FieldInfo;
+            FieldInfo chField = relation.GetFieldInfoPairs().GetFieldInfoPairAt(0).GetChildField() as FieldInfo;
+            if (relation.GetFieldInfoPairs().Count > 1)
             {
-                ValueExpression paFields = (relation.GetFieldInfoPairs().GetJoin(0).GetMaster() as FieldInfo) + "{|}" + (relation.GetFieldInfoPairs().GetJoin(1).GetMaster() as FieldInfo);
-                ValueExpression chFields = (relation.GetFieldInfoPairs().GetJoin(0).GetDetail() as FieldInfo) + "{|}" + (relation.GetFieldInfoPairs().GetJoin(1).GetDetail() as FieldInfo);
-                for (int i = 2; i < relation.GetFieldInfoPairs().GetJoinCount(); i++)
+                ValueExpression paFields = (relation.GetFieldInfoPairs().GetFieldInfoPairAt(0).GetParentField() as FieldInfo) + "{|}" + (relation.GetFieldInfoPairs().GetFieldInfoPairAt(1).GetParentField() as FieldInfo);
+                ValueExpression chFields = (relation.GetFieldInfoPairs().GetFieldInfoPairAt(0).GetChildField() as FieldInfo) + "{|}" + (relation.GetFieldInfoPairs().GetFieldInfoPairAt(1).GetChildField() as FieldInfo);
+                for (int i = 2; i < relation.GetFieldInfoPairs().Count; i++)
                 {
-                    paFields += "{|}" + (relation.GetFieldInfoPairs().GetJoin(i).GetMaster() as FieldInfo);
-                    chFields += "{|}" + (relation.GetFieldInfoPairs().GetJoin(i).GetDetail() as FieldInfo);
+                    paFields += "{|}" + (relation.GetFieldInfoPairs().GetFieldInfoPairAt(i).GetParentField() as FieldInfo);
+                    chFields += "{|}" + (relation.GetFieldInfoPairs().GetFieldInfoPairAt(i).GetChildField() as FieldInfo);
                 }
 
                 if (isJoinAsParentField)

@@ -8,6 +8,11 @@ namespace Galdezo.NObject
 	/// </summary>
 	public partial class DataProvider : DataProviderBase
 	{
+		private ConnectionProviderBase _connectionProvider;
+		private LocalCache _localCache;
+		private bool _useGlobalCache;
+		private bool _useLocalCache;
+
 		/// <param name="connectionProvider"></param>
 		public DataProvider(ConnectionProviderBase connectionProvider):this(connectionProvider,true,false)
 		{}
@@ -58,7 +63,7 @@ namespace Galdezo.NObject
 		/// <param name="queryCondition"></param>
 		protected internal override void DeleteMatch(TableInfo tableInfo,QueryCondition queryCondition)
 		{
-			this.CreateCommandBuilder().ExecuteCommand(OQL.DeleteFrom(tableInfo).Where(queryCondition));
+			this.GetObjectManager().ExecuteCommand(OQL.DeleteFrom(tableInfo).Where(queryCondition));
 		}
 
 		/// <summary>
@@ -105,7 +110,8 @@ namespace Galdezo.NObject
 					}
 				}
 			}
-			this.CreateCommandBuilder().ExecuteCommand(updateSet.Where(queryCondition));
+			if(updateSet != null)
+				this.GetObjectManager().ExecuteCommand(updateSet.Where(queryCondition));
 		}
 		// ***************************************
 		#endregion
@@ -194,7 +200,7 @@ namespace Galdezo.NObject
 		/// <param name="useAlias"></param>
 		protected internal override ObjectReaderBase GetObjectReader(TableInfo tableInfo,IDataReader dataReader,bool useAlias)
 		{
-			return new ObjectReader(this.getConnection(),this.CreateCommandBuilder(),tableInfo,dataReader,useAlias);
+			return new ObjectReader(this.getConnection(),this.GetObjectManager(),tableInfo,dataReader,useAlias);
 		}
 		// ***************************************
 		#endregion
@@ -260,7 +266,7 @@ namespace Galdezo.NObject
 		/// <returns>数据集</returns>
 		protected internal override DataSet GetDataSet(string selectQuery,QueryParams queryParams)
 		{
-			return this.GetDataSet(selectQuery,queryParams);
+			return this.getConnection().ExecuteDataSet(selectQuery,queryParams);
 		}
 		// ***************************************
 		#endregion
@@ -344,7 +350,7 @@ namespace Galdezo.NObject
 
 		internal override void ClearLocalCacheFor(TableInfo tableInfo)
 		{
-			this._localCache.ClearCache();
+			this._localCache.ClearLocalCacheFor(tableInfo);
 		}
 		// ***************************************
 		#endregion

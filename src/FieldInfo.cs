@@ -34,10 +34,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement2);
 
@@ -47,10 +47,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -60,10 +60,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement2);
 
@@ -73,10 +73,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement2);
 
@@ -86,10 +86,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -99,10 +99,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -112,10 +112,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -125,10 +125,10 @@ namespace Galdezo.NObject
 		public BoolExpression Like(FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(this);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -138,7 +138,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -151,7 +151,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -164,7 +164,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -177,7 +177,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -190,7 +190,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -203,7 +203,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -216,7 +216,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -229,7 +229,7 @@ namespace Galdezo.NObject
 		public BoolExpression Like(ValueExpression valueExpression2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(this);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -242,10 +242,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(FieldInfo fieldInfo1, SelectQueryBase iScalarExpr2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.In;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(iScalarExpr2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)iScalarExpr2);
 			oqlElement2.Operator = Operators.In;
 			expr.Children.Add(oqlElement2);
 
@@ -255,10 +255,10 @@ namespace Galdezo.NObject
 		public BoolExpression In(SelectQueryBase iScalarExpr2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(this);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.In;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(iScalarExpr2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)iScalarExpr2);
 			oqlElement2.Operator = Operators.In;
 			expr.Children.Add(oqlElement2);
 
@@ -268,10 +268,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement2);
 
@@ -281,10 +281,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -294,10 +294,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement2);
 
@@ -307,10 +307,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement2);
 
@@ -320,10 +320,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -333,10 +333,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -346,10 +346,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(FieldInfo fieldInfo1, object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -359,10 +359,10 @@ namespace Galdezo.NObject
 		public BoolExpression Like(object object2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(this);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -372,10 +372,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement2);
 
@@ -385,10 +385,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -398,10 +398,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement2);
 
@@ -411,10 +411,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement2);
 
@@ -424,10 +424,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -437,10 +437,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -450,10 +450,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(object object1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -463,10 +463,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Equal;
 			expr.Children.Add(oqlElement2);
 
@@ -476,10 +476,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.NotEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -489,10 +489,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Greater;
 			expr.Children.Add(oqlElement2);
 
@@ -502,10 +502,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Lesser;
 			expr.Children.Add(oqlElement2);
 
@@ -515,10 +515,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.GreaterOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -528,10 +528,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.LesserOrEqual;
 			expr.Children.Add(oqlElement2);
 
@@ -541,10 +541,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -554,10 +554,10 @@ namespace Galdezo.NObject
 		public BoolExpression Like(ValueFunction valueFunction2)
 		{
 			BoolExpression expr = new BoolExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(this);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.Like;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Like;
 			expr.Children.Add(oqlElement2);
 
@@ -567,10 +567,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(object object1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -580,10 +580,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(object object1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Subtract;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -593,10 +593,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(object object1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -606,10 +606,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(object object1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(object1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(object1);
 			oqlElement1.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -619,10 +619,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -632,10 +632,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Subtract;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -645,10 +645,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -658,10 +658,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(FieldInfo fieldInfo1, FieldInfo fieldInfo2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(fieldInfo2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(fieldInfo2);
 			oqlElement2.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -671,10 +671,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(FieldInfo fieldInfo1, object object2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -684,10 +684,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(FieldInfo fieldInfo1, object object2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Subtract;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -697,10 +697,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(FieldInfo fieldInfo1, object object2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -710,10 +710,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(FieldInfo fieldInfo1, object object2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(object2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(object2);
 			oqlElement2.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -723,7 +723,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -736,7 +736,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -749,7 +749,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -762,7 +762,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(FieldInfo fieldInfo1, ValueExpression valueExpression2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement1);
 			OqlElement oqlElement2 = ValueElement.New(valueExpression2);
@@ -775,10 +775,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -788,10 +788,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Add;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Subtract;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -801,10 +801,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Multiply;
 			valueExpression.Children.Add(oqlElement2);
 
@@ -814,10 +814,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(FieldInfo fieldInfo1, ValueFunction valueFunction2)
 		{
 			ValueExpression valueExpression = new ValueExpression();
-			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.New(fieldInfo1);
+			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.New(valueFunction2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create(valueFunction2);
 			oqlElement2.Operator = Operators.Divide;
 			valueExpression.Children.Add(oqlElement2);
 

@@ -189,6 +189,44 @@ namespace Galdezo.NObject
 			CurrentState = FieldState.New;
 			Field = dataField;
 		}
+
+		/// <summary>
+		/// The value slots: 0 = CurrentValue (committed or loaded), 1 = SavedValue (saved, not yet committed), 2 = ValueBuffer (unsaved edit)
+		/// </summary>
+		internal object this[int index]
+		{
+			get
+			{
+				switch(index)
+				{
+					case 0:
+						return CurrentValue;
+					case 1:
+						return SavedValue;
+					case 2:
+						return ValueBuffer;
+					default:
+						throw new System.IndexOutOfRangeException();
+				}
+			}
+			set
+			{
+				switch(index)
+				{
+					case 0:
+						CurrentValue = value;
+						break;
+					case 1:
+						SavedValue = value;
+						break;
+					case 2:
+						ValueBuffer = value;
+						break;
+					default:
+						throw new System.IndexOutOfRangeException();
+				}
+			}
+		}
 	}
 
 	/// <summary>
@@ -205,6 +243,20 @@ namespace Galdezo.NObject
 			Handlers[1] = new ModifiedStateHandler();
 			Handlers[2] = new UncommitedStateHandler();
 			Handlers[3] = new NewStateHandler();
+		}
+
+		/// <summary>
+		/// The handler of a state: Handlers is indexed by the state's value
+		/// (New: CommitedStateHandler, Uncommited: ModifiedStateHandler, Modified: UncommitedStateHandler, Commited: NewStateHandler)
+		/// </summary>
+		internal StateHandlerBase GetHandler(FieldState state)
+		{
+			return Handlers[(int)state];
+		}
+
+		private StateHandlerBase GetHandler(FieldStateData stateData)
+		{
+			return GetHandler(stateData.CurrentState);
 		}
 
 		public static bool Commit(FieldStateData stateData)

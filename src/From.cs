@@ -117,7 +117,7 @@ namespace Galdezo.NObject
 		public From FromSource(VectorList list)
 		{
 			From path = this;
-			foreach (object m in list.GetItems())
+			foreach (object m in list.GetVectorExpressions())
 			{
 				if (m is IVectorExpr)
 				{
@@ -144,7 +144,7 @@ namespace Galdezo.NObject
 		public From Add(VectorList list)
 		{
 			From path = this;
-			foreach (object m in list.GetItems())
+			foreach (object m in list.GetVectorExpressions())
 			{
 				if (m is IVectorExpr)
 				{

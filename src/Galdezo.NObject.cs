@@ -326,6 +326,12 @@ namespace Galdezo.NObject {
     public class SchemaInfo {
         private TableInfoSet m_tables;
         private string m_name;
+        /// <summary>Constructs a SchemaInfo with the specified name and no tables; each TableInfo constructed for it registers itself.</summary>
+        /// <param name="name">The name of the schema.</param>
+        public SchemaInfo(string name) {
+            m_name = name;
+            m_tables = new TableInfoSet();
+        }
         /// <summary>Retrieves the TableInfo of this schema whose alias matches the string specified.</summary>
         /// <param name="alias">The alias of the TableInfo to retrieve.</param>
         /// <returns>The matching TableInfo, or null if not found.</returns>
@@ -900,7 +906,7 @@ namespace Galdezo.NObject {
                                     }
                                     object o = o_loopVariable;
                                     if (DataTypeHelper.IsString(v_df.GetFieldInfo().GetDataType())) {
-                                        r_sb.Append(SqlHelper.SQ(o.ToString()));
+                                        r_sb.Append(SqlHelper.SingleQuotes(o.ToString()));
                                     } else {
                                         r_sb.Append(o.ToString());
                                     }
@@ -1090,6 +1096,9 @@ namespace Galdezo.NObject {
         private SetOperator m_filterEnum;
         private FilterOperator(SetOperator i_filterEnum) {
             m_filterEnum = i_filterEnum;
+        }
+        internal SetOperator GetFilterEnum() {
+            return m_filterEnum;
         }
         public SetOperator FilterEnum {
             get {

@@ -117,7 +117,7 @@ namespace Galdezo.NObject
 		public GroupBy GroupKeys(ScalarList list)
 		{
 			GroupBy path = this;
-			foreach (object r in list.GetItems())
+			foreach (object r in list.GetScalarExpressions())
 			{
 				if (r is IScalarExpr)
 				{
@@ -144,7 +144,7 @@ namespace Galdezo.NObject
 		public GroupBy Add(ScalarList list)
 		{
 			GroupBy path = this;
-			foreach (object r in list.GetItems())
+			foreach (object r in list.GetScalarExpressions())
 			{
 				if (r is IScalarExpr)
 				{

@@ -12,7 +12,7 @@ namespace Galdezo.NObject
         /// <returns>A JoinAs</returns>
         internal JoinAs Source(IVectorExpr expression)
         {
-            OqlElement node = VectorElement.Create(expression);
+            OqlElement node = global::Galdezo.NObject.VectorElement.Create(expression);
             node.Operator = Operators.Split;
 
             CurrNode = node;
@@ -27,7 +27,7 @@ namespace Galdezo.NObject
         /// <returns>A JoinAs</returns>
         internal JoinAs Source(string expression)
         {
-            OqlElement node = VectorElement.Create(expression);
+            OqlElement node = global::Galdezo.NObject.VectorElement.Create(expression);
             node.Operator = Operators.Split;
 
             CurrNode = node;
@@ -43,7 +43,7 @@ namespace Galdezo.NObject
         /// <returns>A JoinAs</returns>
         internal JoinAs Source(IVectorExpr expression, JoinType type)
         {
-            OqlElement node = VectorElement.Create(expression, type);
+            OqlElement node = global::Galdezo.NObject.VectorElement.Create(expression, type);
             node.Operator = Operators.Split;
 
             CurrNode = node;
@@ -59,7 +59,7 @@ namespace Galdezo.NObject
         /// <returns>A JoinAs</returns>
         internal JoinAs Source(string expression, JoinType type)
         {
-            OqlElement node = VectorElement.Create(expression, type);
+            OqlElement node = global::Galdezo.NObject.VectorElement.Create(expression, type);
             node.Operator = Operators.Split;
 
             CurrNode = node;
@@ -74,7 +74,7 @@ namespace Galdezo.NObject
         /// <returns>A JoinOn</returns>
         internal JoinOn Using(string expression)
         {
-            OqlElement node = ScalarElement.Create(expression);
+            OqlElement node = global::Galdezo.NObject.ScalarElement.Create(expression);
             node.Operator = Operators.As;
 
             CurrNode = node;

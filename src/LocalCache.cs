@@ -5,6 +5,35 @@ namespace Galdezo.NObject
 {
     public partial class LocalCache : DataProviderBase
     {
+        private DataProviderBase innerProvider;
+        private ObjectSpace cacheSpace;
+        private bool passThrough;
+        private bool isLoading;
+        private bool isDeleting;
+        private bool isUpdating;
+
+        #region Constructors
+
+        /// <summary>
+        /// 没有内部数据提供对象的缓存: 对象只保存在内存中
+        /// </summary>
+        protected LocalCache() : this( null )
+        {
+        }
+
+        /// <summary>
+        /// 内部数据提供对象前面的缓存: 修改同时传给内部数据提供对象
+        /// </summary>
+        /// <param name="innerProvider">内部数据提供对象</param>
+        internal LocalCache( DataProviderBase innerProvider )
+        {
+            this.innerProvider = innerProvider;
+            cacheSpace = new ObjectSpace();
+            passThrough = innerProvider != null;
+        }
+
+        #endregion Constructors
+
         #region Transaction Methods
 
         protected internal override void BeginTransaction()
@@ -177,7 +206,16 @@ namespace Galdezo.NObject
 
         internal override void ClearLocalCacheFor( TableInfo A_0 )
         {
-            cacheSpace.RemoveAt( cacheSpace.IndexOf( A_0 ) );
+            InvalidateCache( A_0 );
+        }
+
+        private void InvalidateCache( TableInfo tableInfo )
+        {
+            int index = cacheSpace.IndexOf( tableInfo );
+            if ( index >= 0 )
+            {
+                cacheSpace.RemoveAt( index );
+            }
         }
 
         internal void SetCacheSpace( ObjectSpace A_0 )
@@ -188,7 +226,7 @@ namespace Galdezo.NObject
         internal void ExpireEntries()
         {
             DateTime now = DateTime.Now;
-            int count = CacheSpace.GetCount();
+            int count = CacheSpace.Count;
             for ( int index = 0; index < count; ++index )
             {
                 cacheSpace.GetAt( index ).SetLoadedAt( now );
@@ -227,12 +265,12 @@ namespace Galdezo.NObject
                 if ( A_1 )
                 {
                     IDataObject dataObject = CreateDataObject( A_0.GetDataObject().GetTableInfo() );
-                    int num = A_0.GetDataObject().GetFields().GetCount();
+                    int num = A_0.GetDataObject().GetFieldValues().Count;
                     for ( int index = 0; index < num; ++index )
                     {
-                        if ( A_0.GetDataObject().GetFields().GetAt( index ).GetFieldInfo().GetIsPrimary() )
+                        if ( A_0.GetDataObject().GetFieldValues().GetIndex( index ).GetFieldInfo().GetIsPrimary() )
                         {
-                            dataObject.GetDataObject().GetFields().GetAt( index ).SetValue( A_0.GetDataObject().GetFields().GetAt( index ).GetValue() );
+                            dataObject.GetDataObject().GetFieldValues().GetIndex( index ).SetValue( A_0.GetDataObject().GetFieldValues().GetIndex( index ).GetValue() );
                         }
                     }
                     objectSet = objectSet.GetSubSet( dataObject );
@@ -311,7 +349,7 @@ namespace Galdezo.NObject
             }
             if ( objectSet != null )
             {
-                if ( objectSet.GetCount() > 0 )
+                if ( objectSet.Count > 0 )
                 {
                     return objectSet.GetItemAt( 0 );
                 }

@@ -47,7 +47,7 @@ namespace Galdezo.NObject
 		/// <returns>逻辑判断表达式符</returns>
 		public QueryCondition And( IScalarExpr expression )
 		{
-			OqlElement xef = ScalarElement.CreateScalar( expression );
+			OqlElement xef = ScalarElement.Create( expression );
 			xef.Operator = Operators.BetweenAnd;
 			this.CurrNode = xef;
 			ApplyOperator();
@@ -65,7 +65,7 @@ namespace Galdezo.NObject
 		/// <returns>逻辑判断表达式符</returns>
 		public QueryCondition And( object value )
 		{
-			OqlElement xef = ScalarElement.CreateScalar( value );
+			OqlElement xef = ScalarElement.Create( value );
 			xef.Operator = Operators.BetweenAnd;
 			this.CurrNode = xef;
 			ApplyOperator();
@@ -88,7 +88,7 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式(End关键字)</returns>
 		public CaseEnd Else( IScalarExpr expression )
 		{
-			OqlElement xef = ScalarElement.CreateScalar( expression );
+			OqlElement xef = ScalarElement.Create( expression );
 			xef.Operator = Operators.Split;
 			this.CurrNode = xef;
 			ApplyOperator();
@@ -105,7 +105,7 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式(End关键字)</returns>
 		public CaseEnd Else( object value )
 		{
-			OqlElement xef = ScalarElement.CreateScalar( value );
+			OqlElement xef = ScalarElement.Create( value );
 			xef.Operator = Operators.Split;
 			this.CurrNode = xef;
 			ApplyOperator();
@@ -127,7 +127,7 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式</returns>
 		public CaseExpression End()
 		{
-			OqlElement xeg = EmptyElement.CreateEmpty();
+			OqlElement xeg = EmptyElement.Create();
 			xeg.Operator = Operators.End;
 			this.CurrNode = xeg;
 			ApplyOperator();
@@ -157,7 +157,7 @@ namespace Galdezo.NObject
 
 		OqlElement IScalarExpr.GetScalarElement()
 		{
-			return ScalarElement.CreateScalar( Node );
+			return ScalarElement.Create( Node );
 		}
 
 		#endregion

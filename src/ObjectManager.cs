@@ -18,6 +18,14 @@ namespace Galdezo.NObject
 
 		private DataProviderBase dataProvider;
 
+		/// <summary>
+		/// Creates an object manager working through the specified data provider.
+		/// </summary>
+		public ObjectManager(DataProviderBase provider)
+		{
+			Init(provider);
+		}
+
 		private void Init(DataProviderBase provider)
 		{
 			this.dataProvider = provider;
@@ -136,7 +144,10 @@ namespace Galdezo.NObject
 		}
 
 		//object related
-		internal IDataObject CreateTableObject(TableInfo tableInfo)
+		/// <summary>
+		/// Create a new data object of the specified table, bound to this manager.
+		/// </summary>
+		public IDataObject CreateTableObject(TableInfo tableInfo)
 		{
 			return tableInfo.CreateDataObject(this);
 		}

@@ -5,6 +5,14 @@ namespace Galdezo.NObject
 {
     public partial class ObjectReader : ObjectReaderBase
     {
+        private ConnectionProviderBase connection;
+        private ObjectManager objectManager;
+        private TableInfo tableInfo;
+        private IDataReader dataReader;
+        private bool useAlias;
+        private IDataObject current;
+        private int[] columnMap;
+
         #region Constructor
 
         internal ObjectReader( ConnectionProviderBase A_0, ObjectManager A_1, TableInfo A_2, IDataReader A_3, bool A_4 )
@@ -55,12 +63,12 @@ namespace Galdezo.NObject
             }
             else
             {
-                int num1 = dataObject.GetDataObject().GetFields().GetCount();
+                int num1 = dataObject.GetDataObject().GetFieldValues().Count;
                 for ( int index = 0; index < num1; ++index )
                 {
-                    if ( dataObject.GetDataObject().GetTableInfo().GetFields().GetAt( index ).GetIsLazyLoad() )
+                    if ( dataObject.GetDataObject().GetTableInfo().GetFields().GetIndex( index ).GetIsLazyLoad() )
                     {
-                        dataObject.GetDataObject().GetFields().GetAt( index ).LoadValue( null );
+                        dataObject.GetDataObject().GetFieldValues().GetIndex( index ).LoadValue( null );
                     }
                 }
             }
@@ -69,7 +77,7 @@ namespace Galdezo.NObject
             {
                 if ( columnMap[ index1 ] >= 0 )
                 {
-                    DataField dataField = dataObject.GetDataObject().GetFields().GetAt( columnMap[ index1 ] );
+                    DataField dataField = dataObject.GetDataObject().GetFieldValues().GetIndex( columnMap[ index1 ] );
                     object obj = dataReader[ index1 ];
                     dataField.LoadValue( obj );
                     dataField.AcceptValue();

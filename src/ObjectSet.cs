@@ -10,6 +10,15 @@ namespace Galdezo.NObject
 		private DateTime _lastUpdateTime;
 
 		/// <summary>
+		/// Creates an empty ObjectSet of the given table.
+		/// </summary>
+		/// <param name="tableInfo">The mapping info of the objects in the set.</param>
+		internal ObjectSet(TableInfo tableInfo)
+		{
+			_info = tableInfo;
+		}
+
+		/// <summary>
 		/// Gets the object that describes how the table is mapped from an object to a database table.
 		/// </summary>
 		/// <returns>The mapping info object.</returns>
@@ -18,7 +27,7 @@ namespace Galdezo.NObject
 			TableInfo info = _info;
 			while(info != null) return _info;
 
-			if(Count > 0) return GetItemAt(0).GetDataObject().InternalGetClassInfo();
+			if(Count > 0) return GetItemAt(0).GetDataObject().GetTableInfo();
 			return null;
 		}
 
@@ -281,7 +290,7 @@ namespace Galdezo.NObject
 		private IDataObject GetFilterObject(FieldInfoBase fieldInfo, object value)
 		{
 			IDataObject dataObject = fieldInfo.GetOwner().NewDataObject();
-			dataObject.GetDataObject().GetValueObject().GetFieldInfo(fieldInfo.GetIndex()).SetValue(value);
+			dataObject.GetDataObject().GetFieldValues().GetIndex(fieldInfo.GetIndex()).SetValue(value);
 			return dataObject;
 		}
 
@@ -395,8 +404,9 @@ namespace Galdezo.NObject
                     if (!item.GetDataObject().GetObjectManager().IsInTransaction())
                     {
                         RemoveAt(index);
-                        item.GetDataObject().GetObjectManager().AddObjectSet(this);
                     }
+                    else
+                        item.GetDataObject().GetObjectManager().AddObjectSet(this);
                     if (op == RemoveMode.Delete)
                         item.GetDataObject().Delete();
                     return;
@@ -404,8 +414,9 @@ namespace Galdezo.NObject
                     if (!item.GetDataObject().GetObjectManager().IsInTransaction())
                     {
                         RemoveAt(index);
-                        item.GetDataObject().GetObjectManager().AddObjectSet(this);
                     }
+                    else
+                        item.GetDataObject().GetObjectManager().AddObjectSet(this);
                     break;
                 case RemoveMode.Remove:
                     RemoveAt(index);

@@ -240,6 +240,20 @@ namespace Galdezo.NObject
 			Handlers[4] = new UncommitedObjectStateHandler();
 		}
 
+		/// <summary>
+		/// The handler of a state: Handlers is indexed by the state's value
+		/// (New: Load, Uncommited: Existing, Modified: New, Commited: Delete, Deleted: Uncommited)
+		/// </summary>
+		internal ObjectStateHandlerBase GetHandler(ObjectState state)
+		{
+			return Handlers[(int)state];
+		}
+
+		private ObjectStateHandlerBase GetHandler(ObjectStateData stateData)
+		{
+			return GetHandler(stateData.CurrentState);
+		}
+
 		public static bool Commit(ObjectStateData stateData)
 		{
 			return Instance.GetHandler(stateData).Commit(stateData);

@@ -10,7 +10,7 @@ namespace Galdezo.NObject
         public OdbcQueryParams()
         {
         }
-        internal override string GetParamName(int index)
+        internal override string GetParameterName(int index)
         {
             return "";
         }

@@ -47,6 +47,18 @@ namespace Galdezo.NObject
 		{
 			internal class Count : ValueFunction 
 			{ 
+				#region - constructor(IScalarExpr) -
+				public Count(IScalarExpr expr)
+					: base("Count", "COUNT", expr)
+				{
+				}
+				#endregion
+				#region - constructor(IVectorExpr) -
+				public Count(IVectorExpr expr)
+					: base("Count", "COUNT", VectorToScalar(expr))
+				{
+				}
+				#endregion
 				#region - (private static OqlElement VectorToScalar(IVectorExpr expr)) -
 				private static OqlElement VectorToScalar(IVectorExpr expr)
 				{
@@ -76,6 +88,12 @@ namespace Galdezo.NObject
 
 			internal class Sum : ValueFunction 
 			{
+				#region - constructor(IScalarExpr) -
+				public Sum(IScalarExpr expr)
+					: base("Sum", "SUM", expr)
+				{
+				}
+				#endregion
 
 				#region - operator(ValueElement) as(Sum) -
 				public static explicit operator OqlAggregate.Functions.Sum(ValueElement element)
@@ -94,6 +112,12 @@ namespace Galdezo.NObject
 
 			internal class Min : ValueFunction 
 			{
+				#region - constructor(IScalarExpr) -
+				public Min(IScalarExpr expr)
+					: base("Min", "MIN", expr)
+				{
+				}
+				#endregion
 				#region - operator(ValueElement) as(Min) -
 				public static explicit operator OqlAggregate.Functions.Min(ValueElement element)
 				{
@@ -111,6 +135,12 @@ namespace Galdezo.NObject
 			
 			internal class Max : ValueFunction 
 			{
+				#region - constructor(IScalarExpr) -
+				public Max(IScalarExpr expr)
+					: base("Max", "MAX", expr)
+				{
+				}
+				#endregion
 				#region - operator(ValueElement) as(Max) -
 				public static explicit operator OqlAggregate.Functions.Max(ValueElement element)
 				{
@@ -128,6 +158,12 @@ namespace Galdezo.NObject
 			
 			internal class Avg : ValueFunction 
 			{
+				#region - constructor(IScalarExpr) -
+				public Avg(IScalarExpr expr)
+					: base("Avg", "AVG", expr)
+				{
+				}
+				#endregion
 				#region - operator(ValueElement) as(Avg) -
 				public static explicit operator OqlAggregate.Functions.Avg(ValueElement element)
 				{

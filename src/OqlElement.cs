@@ -1,7 +1,6 @@
 using System; 
 using System.Xml; 
 using System.Data.OleDb; 
-using System.Data.OracleClient; 
 using System.Collections; 
 
 namespace Galdezo.NObject
@@ -88,6 +87,16 @@ namespace Galdezo.NObject
 		internal virtual string GetSqlName()
 		{
 			return string.Empty;
+		}
+		#endregion
+
+		#region - internal virtual PropertyBase GetProperty() -
+		/// <summary>
+		/// The property that holds the element's own value (a leaf's text, field, table or data field); null for other elements.
+		/// </summary>
+		internal virtual PropertyBase GetProperty()
+		{
+			return null;
 		}
 		#endregion
 
@@ -431,6 +440,131 @@ namespace Galdezo.NObject
 		}
 	}
 
+	internal partial class OqlElementList
+	{
+		#region - internal OqlElement this[int index] { get; } -
+		internal OqlElement this[int index]
+		{
+			get{ return GetAt(index); }
+		}
+		#endregion
+
+		#region - internal OqlElement GetAt(int index) -
+		internal OqlElement GetAt(int index)
+		{
+			return (OqlElement) List[index];
+		}
+		#endregion
+
+		#region - internal int Add(OqlElement element) -
+		/// <summary>
+		/// Appends the element; an element that belongs to another list is moved out of it.
+		/// </summary>
+		internal int Add(OqlElement element)
+		{
+			return List.Add(element);
+		}
+		#endregion
+
+		#region - internal void Insert(int index, OqlElement element) -
+		internal void Insert(int index, OqlElement element)
+		{
+			List.Insert(index, element);
+		}
+		#endregion
+
+		#region - internal void Remove(OqlElement element) -
+		internal void Remove(OqlElement element)
+		{
+			List.Remove(element);
+		}
+		#endregion
+
+		#region - internal int IndexOf(OqlElement element) -
+		internal int IndexOf(OqlElement element)
+		{
+			return List.IndexOf(element);
+		}
+		#endregion
+
+		#region - internal int Append(OqlElement element) -
+		/// <summary>
+		/// Appends deep clones of the elements of this list to the children of the given element.
+		/// </summary>
+		internal int Append(OqlElement element)
+		{
+			foreach(OqlElement child in this)
+			{
+				element.Children.Add(child.Clone());
+			}
+			return element.Children.Count;
+		}
+		#endregion
+
+		#region - internal OqlElement GetFirstNode() -
+		internal OqlElement GetFirstNode()
+		{
+			if(Count == 0)
+			{
+				return null;
+			}
+			return GetAt(0);
+		}
+		#endregion
+
+		#region - internal OqlElement GetParent() -
+		internal OqlElement GetParent()
+		{
+			return oqlOwner;
+		}
+		#endregion
+
+		#region - internal int GetPriorityNo() -
+		/// <summary>
+		/// The binding priority of the list: the loosest operator that joins the elements after the first
+		/// (the operator of a single element when there is only one).
+		/// </summary>
+		internal int GetPriorityNo()
+		{
+			int priorityNo = 0;
+			if(Count == 1 && GetAt(0).Operator != null)
+			{
+				priorityNo = GetAt(0).Operator.PriorityNo;
+			}
+			for(int index = 1; index < Count; index++)
+			{
+				OqlOperator oqlOperator = GetAt(index).Operator;
+				if(oqlOperator != null && oqlOperator.PriorityNo > priorityNo)
+				{
+					priorityNo = oqlOperator.PriorityNo;
+				}
+			}
+			return priorityNo;
+		}
+		#endregion
+
+		#region - internal OqlElement FirstNode { get; } -
+		internal OqlElement FirstNode
+		{
+			get{ return GetFirstNode(); }
+		}
+		#endregion
+
+		#region - internal OqlElement Parent { get; } -
+		internal OqlElement Parent
+		{
+			get{ return GetParent(); }
+		}
+		#endregion
+
+		#region - internal int PriorityNo { get; } -
+		internal int PriorityNo
+		{
+			get{ return GetPriorityNo(); }
+		}
+		#endregion
+	}
+
 	/// <summary>
 	/// 속성의 요소들이 되는 엘리먼트들. 
 	/// </summary>
@@ -582,6 +716,91 @@ namespace Galdezo.NObject
 		#endregion
 	}
 
+	internal partial class OqlOperator
+	{
+		#region - internal int GetPriorityNo() -
+		/// <summary>
+		/// The binding priority: a smaller number binds tighter.
+		/// </summary>
+		internal int GetPriorityNo()
+		{
+			return _nPriority;
+		}
+		#endregion
+
+		#region - internal string GetSymbol() -
+		internal string GetSymbol()
+		{
+			return _strSymbol;
+		}
+		#endregion
+
+		#region - internal bool GetNeedChildren() -
+		/// <summary>
+		/// True for a prefix keyword: its symbol is written before the first element too.
+		/// </summary>
+		internal bool GetNeedChildren()
+		{
+			return _bNeedChildren;
+		}
+		#endregion
+
+		#region - internal bool GetNeedParentheses() -
+		/// <summary>
+		/// True when a right operand of the same priority needs brackets (a-(b-c), a/(b*c)).
+		/// </summary>
+		internal bool GetNeedParentheses()
+		{
+			return _bNeedParentheses;
+		}
+		#endregion
+
+		#region - internal bool GetIsAddictive() -
+		/// <summary>
+		/// True when the children of the element are written in brackets (Function, Fields, Values).
+		/// </summary>
+		internal bool GetIsAddictive()
+		{
+			return _isAddictive;
+		}
+		#endregion
+
+		#region - internal int PriorityNo { get; } -
+		internal int PriorityNo
+		{
+			get{ return GetPriorityNo(); }
+		}
+		#endregion
+
+		#region - internal string Symbol { get; } -
+		internal string Symbol
+		{
+			get{ return GetSymbol(); }
+		}
+		#endregion
+
+		#region - internal bool NeedChildren { get; } -
+		internal bool NeedChildren
+		{
+			get{ return GetNeedChildren(); }
+		}
+		#endregion
+
+		#region - internal bool NeedParentheses { get; } -
+		internal bool NeedParentheses
+		{
+			get{ return GetNeedParentheses(); }
+		}
+		#endregion
+
+		#region - internal bool IsAddictive { get; } -
+		internal bool IsAddictive
+		{
+			get{ return GetIsAddictive(); }
+		}
+		#endregion
+	}
+
 	#region - internal class Visitor -
 	internal partial class Visitor
 	{
@@ -590,6 +809,37 @@ namespace Galdezo.NObject
 		}
 	}
 	#endregion
+	internal partial class Visitor
+	{
+		#region - internal virtual void Visit(OqlElement element) -
+		internal virtual void Visit(OqlElement element)
+		{
+		}
+		#endregion
+
+		#region - internal virtual object Visit(OqlOperator oqlOperator) -
+		/// <summary>
+		/// Visits the operator of the current element; the result replaces it (the base returns it unchanged).
+		/// </summary>
+		internal virtual object Visit(OqlOperator oqlOperator)
+		{
+			return oqlOperator;
+		}
+		#endregion
+
+		#region - internal virtual void BeginVisit(OqlElement element) -
+		internal virtual void BeginVisit(OqlElement element)
+		{
+		}
+		#endregion
+
+		#region - internal virtual void EndVisit(OqlElement element) -
+		internal virtual void EndVisit(OqlElement element)
+		{
+		}
+		#endregion
+	}
+
 
 	#region - internal class OqlXmlNames -
 	internal partial class OqlXmlNames
@@ -608,6 +858,27 @@ namespace Galdezo.NObject
 		internal static readonly string FormatVersion		= "1.0"; 
 	}
 	#endregion
+	internal partial class OqlXmlNames
+	{
+		#region - internal static XmlAttribute CreateAttribute(XmlDocument document, string name, string value) -
+		internal static XmlAttribute CreateAttribute(XmlDocument document, string name, string value)
+		{
+			XmlAttribute xmlAttribute = document.CreateAttribute(name);
+			xmlAttribute.Value = value;
+			return xmlAttribute;
+		}
+		#endregion
+
+		#region - internal static XmlElement CreatePropertyElement(XmlDocument document, string name) -
+		internal static XmlElement CreatePropertyElement(XmlDocument document, string name)
+		{
+			XmlElement xmlProperty = document.CreateElement(PropertyTagName);
+			xmlProperty.SetAttribute(NameAttribute, name);
+			return xmlProperty;
+		}
+		#endregion
+	}
+
 
 	#region - internal class PathVisitor -
 	internal class PathVisitor : Visitor
@@ -635,6 +906,59 @@ namespace Galdezo.NObject
 		internal TraversalVisitor()
 		{
 		}
+
+		private System.Text.StringBuilder _buffer = new System.Text.StringBuilder();
+
+		#region - internal string ToText(OqlElement root) -
+		/// <summary>
+		/// A readable dump of the tree: one line per element, indented by depth, with the element's name, its operator and its text.
+		/// </summary>
+		internal string ToText(OqlElement root)
+		{
+			_buffer = new System.Text.StringBuilder();
+			_stack.Clear();
+			root.Accept(this);
+			return _buffer.ToString();
+		}
+		#endregion
+
+		#region - internal override void BeginVisit(OqlElement element) -
+		internal override void BeginVisit(OqlElement element)
+		{
+			_stack.Push(element);
+		}
+		#endregion
+
+		#region - internal override object Visit(OqlOperator oqlOperator) -
+		internal override object Visit(OqlOperator oqlOperator)
+		{
+			OqlElement element = _stack.Peek() as OqlElement;
+			_buffer.Append(new string('\t', _stack.Count - 1));
+			_buffer.Append(element.Name);
+			if(oqlOperator != null)
+			{
+				_buffer.Append(" [" + oqlOperator.Name + "]");
+			}
+			PropertyBase property = element.GetProperty();
+			if(property != null)
+			{
+				_buffer.Append(" " + property.ToSqlString(OQL.DefaultSqlBuilder));
+			}
+			_buffer.Append("\r\n");
+			return oqlOperator;
+		}
+		#endregion
+
+		#region - internal override void EndVisit(OqlElement element) -
+		internal override void EndVisit(OqlElement element)
+		{
+			foreach(OqlElement child in element.Children)
+			{
+				child.Accept(this);
+			}
+			_stack.Pop();
+		}
+		#endregion
 	}
 	#endregion
 }

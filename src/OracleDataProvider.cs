@@ -2,6 +2,15 @@ namespace Galdezo.NObject
 {
     public class OracleDataProvider : DataProvider
     {
+        /// <param name="connectionProvider"></param>
+        public OracleDataProvider(ConnectionProviderBase connectionProvider):base(connectionProvider)
+        {}
+
+        /// <param name="connectionProvider"></param>
+        /// <param name="useLocalCache"></param>
+        public OracleDataProvider(ConnectionProviderBase connectionProvider,bool useLocalCache):base(connectionProvider,useLocalCache)
+        {}
+
         #region Methods
 
         protected internal override SqlBuilder NewSqlBuilder()

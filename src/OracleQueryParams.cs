@@ -17,7 +17,7 @@ namespace Galdezo.NObject
         /// </summary>
         /// <param name="index"></param>
         /// <returns></returns>
-        internal override string GetParamName(int index)
+        internal override string GetParameterName(int index)
         {
             return "P" + index.ToString();
         }

@@ -14,7 +14,7 @@ namespace Galdezo.NObject
 		{
 			OrderBy						current = this;
 			
-			foreach(object x in list.pv())
+			foreach(object x in list.GetScalarExpressions())
 			{
 				if(x is IScalarExpr)
 				{
@@ -51,7 +51,7 @@ namespace Galdezo.NObject
 		{
 			OrderBy						current = this;
 			
-			foreach(object x in list.pv())
+			foreach(object x in list.GetScalarExpressions())
 			{
 				if(x is IScalarExpr)
 				{
@@ -92,7 +92,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -110,7 +110,7 @@ namespace Galdezo.NObject
 			,params IScalarExpr[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -134,7 +134,7 @@ namespace Galdezo.NObject
 			expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -154,7 +154,7 @@ namespace Galdezo.NObject
 			expressions
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -181,7 +181,7 @@ namespace Galdezo.NObject
 			string	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -199,7 +199,7 @@ namespace Galdezo.NObject
 			,params string[]		expressions
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -222,7 +222,7 @@ namespace Galdezo.NObject
 			string	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -240,7 +240,7 @@ namespace Galdezo.NObject
 			,params string[] expressions
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = global::Galdezo.NObject.ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -270,7 +270,7 @@ namespace Galdezo.NObject
 		public OrderBy
 		Desc()
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 
 			node.Operator = Operators.Desc;
 			this.CurrNode = node;

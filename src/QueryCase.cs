@@ -8,7 +8,7 @@ namespace Galdezo.NObject
 		internal QueryCase
 		NextCase()
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.Split;
 			this.CurrNode = node;
 
@@ -25,7 +25,7 @@ namespace Galdezo.NObject
 			QueryCondition		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.When;
 			this.CurrNode = node;
@@ -43,7 +43,7 @@ namespace Galdezo.NObject
 			string expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.When;
 			this.CurrNode = node;
@@ -61,7 +61,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.Else;
 			this.CurrNode = node;
 
@@ -78,7 +78,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.Else;
 			this.CurrNode = node;
 
@@ -103,7 +103,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Then;
 			this.CurrNode = node;
@@ -121,7 +121,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.Then;
 			this.CurrNode = node;

@@ -13,7 +13,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Criteria;
 			this.CurrNode = node;
@@ -30,7 +30,7 @@ namespace Galdezo.NObject
 		ExistsTester
 		Criteria()
 		{
-			OqlElement		node = ConditionElement.ny();
+			OqlElement		node = ConditionElement.Create();
 
 			node.Operator = Operators.Criteria;
 			this.CurrNode = node;
@@ -49,7 +49,7 @@ namespace Galdezo.NObject
 			QueryCondition		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Criteria;
 			this.CurrNode = node;
@@ -68,7 +68,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Criteria;
 			this.CurrNode = node;
@@ -87,7 +87,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.And;
 			this.CurrNode = node;
@@ -104,7 +104,7 @@ namespace Galdezo.NObject
 		ExistsTester
 		And()
 		{
-			OqlElement		node = ConditionElement.ny();
+			OqlElement		node = ConditionElement.Create();
 
 			node.Operator = Operators.And;
 			this.CurrNode = node;
@@ -123,7 +123,7 @@ namespace Galdezo.NObject
 			QueryCondition		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.And;
 			this.CurrNode = node;
@@ -141,7 +141,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.And;
 			this.CurrNode = node;
@@ -160,7 +160,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Or;
 			this.CurrNode = node;
@@ -177,7 +177,7 @@ namespace Galdezo.NObject
 		ExistsTester
 		Or()
 		{
-			OqlElement		node = ConditionElement.ny();
+			OqlElement		node = ConditionElement.Create();
 
 			node.Operator = Operators.Or;
 			this.CurrNode = node;
@@ -196,7 +196,7 @@ namespace Galdezo.NObject
 			QueryCondition		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Or;
 			this.CurrNode = node;
@@ -214,7 +214,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement		node = ConditionElement.ny(expression);
+			OqlElement		node = ConditionElement.Create(expression);
 
 			node.Operator = Operators.Or;
 			this.CurrNode = node;
@@ -242,7 +242,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Equal;
 			this.CurrNode = node;
@@ -261,7 +261,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.Equal;
 			this.CurrNode = node;
@@ -280,7 +280,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.NotEqual;
 			this.CurrNode = node;
@@ -299,7 +299,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.NotEqual;
 			this.CurrNode = node;
@@ -318,7 +318,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Greater;
 			this.CurrNode = node;
@@ -337,7 +337,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.Greater;
 			this.CurrNode = node;
@@ -356,7 +356,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.GreaterOrEqual;
 			this.CurrNode = node;
@@ -375,7 +375,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.GreaterOrEqual;
 			this.CurrNode = node;
@@ -394,7 +394,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Lesser;
 			this.CurrNode = node;
@@ -412,7 +412,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.Lesser;
 			this.CurrNode = node;
@@ -430,7 +430,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.LesserOrEqual;
 			this.CurrNode = node;
@@ -448,7 +448,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.LesserOrEqual;
 			this.CurrNode = node;
@@ -467,7 +467,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortEqual;
 			this.CurrNode = node;
@@ -486,7 +486,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortEqual;
 			this.CurrNode = node;
@@ -505,7 +505,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortNotEqual;
 			this.CurrNode = node;
@@ -524,7 +524,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortNotEqual;
 			this.CurrNode = node;
@@ -543,7 +543,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortGreater;
 			this.CurrNode = node;
@@ -562,7 +562,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortGreater;
 			this.CurrNode = node;
@@ -581,7 +581,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortGreaterOrEqual;
 			this.CurrNode = node;
@@ -600,7 +600,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortGreaterOrEqual;
 			this.CurrNode = node;
@@ -618,7 +618,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortLesser;
 			this.CurrNode = node;
@@ -637,7 +637,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortLesser;
 			this.CurrNode = node;
@@ -656,7 +656,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.ShortLesserOrEqual;
 			this.CurrNode = node;
@@ -675,7 +675,7 @@ namespace Galdezo.NObject
 			object			value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.ShortLesserOrEqual;
 			this.CurrNode = node;
@@ -699,7 +699,7 @@ namespace Galdezo.NObject
 					IScalarExpr		expression
 				)
 				{
-					OqlElement		node = ScalarElement.ns(expression);
+					OqlElement		node = ScalarElement.Create(expression);
 
 					node.Operator = Operators.Between;
 					this.CurrNode = node;
@@ -717,7 +717,7 @@ namespace Galdezo.NObject
 					object			value
 				)
 				{
-					OqlElement		node = ScalarElement.ns(value);
+					OqlElement		node = ScalarElement.Create(value);
 
 					node.Operator = Operators.Between;
 					this.CurrNode = node;
@@ -735,7 +735,7 @@ namespace Galdezo.NObject
 					IScalarExpr		expression
 				)
 				{
-					OqlElement		node = ScalarElement.ns(expression);
+					OqlElement		node = ScalarElement.Create(expression);
 
 					node.Operator = Operators.NotBetween;
 					this.CurrNode = node;
@@ -753,7 +753,7 @@ namespace Galdezo.NObject
 					object			value
 				)
 				{
-					OqlElement		node = ScalarElement.ns(value);
+					OqlElement		node = ScalarElement.Create(value);
 
 					node.Operator = Operators.NotBetween;
 					this.CurrNode = node;
@@ -776,7 +776,7 @@ namespace Galdezo.NObject
 					,params object[]		values
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.In;
 					this.CurrNode = node;
@@ -794,7 +794,7 @@ namespace Galdezo.NObject
 					SelectQuery		query
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.In;
 					this.CurrNode = node;
@@ -814,7 +814,7 @@ namespace Galdezo.NObject
 					,params object[]		values
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.NotIn;
 					this.CurrNode = node;
@@ -832,7 +832,7 @@ namespace Galdezo.NObject
 					SelectQuery		query
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.NotIn;
 					this.CurrNode = node;
@@ -851,7 +851,7 @@ namespace Galdezo.NObject
 					string		expression
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.In;
 					this.CurrNode = node;
@@ -870,7 +870,7 @@ namespace Galdezo.NObject
 					string		expression
 				)
 				{
-					OqlElement				node = EmptyElement.yg();
+					OqlElement				node = EmptyElement.Create();
 
 					node.Operator = Operators.NotIn;
 					this.CurrNode = node;
@@ -890,7 +890,7 @@ namespace Galdezo.NObject
 					,params object[]		values
 				)
 				{
-					OqlElement	node = VectorElement.nx(value,values);
+					OqlElement	node = VectorElement.Create(value,values);
 
 					node.Operator = Operators.Newline;
 					this.CurrNode = node;
@@ -909,7 +909,7 @@ namespace Galdezo.NObject
 					SelectQuery query
 				)
 				{
-					OqlElement	node = VectorElement.nx((IVectorExpr)query);
+					OqlElement	node = VectorElement.Create((IVectorExpr)query);
 
 					node.Operator = Operators.Newline;
 					this.CurrNode = node;
@@ -931,7 +931,7 @@ namespace Galdezo.NObject
 					string	pattern
 				)
 				{
-					OqlElement				node = ScalarElement.ns((object)pattern);
+					OqlElement				node = ScalarElement.Create((object)pattern);
 
 					node.Operator = Operators.Like;
 					this.CurrNode = node;
@@ -950,7 +950,7 @@ namespace Galdezo.NObject
 					string	pattern
 				)
 				{
-					OqlElement				node = ScalarElement.ns((object)pattern);
+					OqlElement				node = ScalarElement.Create((object)pattern);
 
 					node.Operator = Operators.NotLike;
 					this.CurrNode = node;
@@ -969,7 +969,7 @@ namespace Galdezo.NObject
 				QueryCondition
 				IsNull()
 				{
-					OqlElement		node = EmptyElement.yg();
+					OqlElement		node = EmptyElement.Create();
 
 					node.Operator = Operators.IsNull;
 					this.CurrNode = node;
@@ -986,7 +986,7 @@ namespace Galdezo.NObject
 				QueryCondition
 				IsNotNull()
 				{
-					OqlElement		node = EmptyElement.yg();
+					OqlElement		node = EmptyElement.Create();
 
 					node.Operator = Operators.IsNotNull;
 					this.CurrNode = node;
@@ -1012,7 +1012,7 @@ namespace Galdezo.NObject
 			string	escape
 		)
 		{
-			OqlElement		node = ScalarElement.ns((object)escape);
+			OqlElement		node = ScalarElement.Create((object)escape);
 
 			node.Operator = Operators.Escape;
 			this.CurrNode = node;

@@ -36,7 +36,7 @@ namespace Galdezo.NObject
 				parameter.ParameterName = GetParameterName(i + 1);
 				parameter.DbType = GetDbType(dataField);
 				parameter.Direction = ParameterDirection.Input;
-				parameter.Value = dataField.Value;
+				parameter.Value = dataField.Value == null ? DBNull.Value : dataField.Value;
 				command.Parameters.Add(parameter);
 			}
 		}

@@ -13,7 +13,7 @@ namespace Galdezo.NObject
 			IVectorExpr	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -31,7 +31,7 @@ namespace Galdezo.NObject
 			,params IVectorExpr[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -54,7 +54,7 @@ namespace Galdezo.NObject
 			IVectorExpr	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -72,7 +72,7 @@ namespace Galdezo.NObject
 			,params IVectorExpr[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -95,7 +95,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -113,7 +113,7 @@ namespace Galdezo.NObject
 			,params IScalarExpr[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -136,7 +136,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -154,7 +154,7 @@ namespace Galdezo.NObject
 			,params IScalarExpr[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -179,7 +179,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -198,7 +198,7 @@ namespace Galdezo.NObject
 			,params string[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -220,7 +220,7 @@ namespace Galdezo.NObject
 			string expression
 		)
 		{
-			OqlElement	node = ScalarElement.ns(expression);
+			OqlElement	node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -239,7 +239,7 @@ namespace Galdezo.NObject
 			,params string[]		expressions
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Comma;
 			this.CurrNode = node;
@@ -265,7 +265,7 @@ namespace Galdezo.NObject
 		{
 			Select			current = this;
 			
-			foreach(object x in list.pv())
+			foreach(object x in list.GetScalarExpressions())
 			{
 				if(x is IScalarExpr)
 				{
@@ -302,7 +302,7 @@ namespace Galdezo.NObject
 		{
 			Select			current = this;
 			
-			foreach(object x in list.pv())
+			foreach(object x in list.GetScalarExpressions())
 			{
 				if(x is IScalarExpr)
 				{
@@ -342,7 +342,7 @@ namespace Galdezo.NObject
 			IVectorExpr		expression
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -360,7 +360,7 @@ namespace Galdezo.NObject
 			,params IVectorExpr[]		expressions
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -377,7 +377,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -395,7 +395,7 @@ namespace Galdezo.NObject
 			,params string[]		expressions
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -412,7 +412,7 @@ namespace Galdezo.NObject
 			VectorList		list
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -430,7 +430,7 @@ namespace Galdezo.NObject
 			,params VectorList[]		lists
 		)
 		{
-			OqlElement				node = EmptyElement.yg();
+			OqlElement				node = EmptyElement.Create();
 			node.Operator = Operators.From;
 			this.CurrNode = node;
 
@@ -453,7 +453,7 @@ namespace Galdezo.NObject
 			string		alias
 		)
 		{
-			OqlElement		node = ScalarElement.ns(alias);
+			OqlElement		node = ScalarElement.Create(alias);
 		
 			node.Operator = Operators.As;
 		

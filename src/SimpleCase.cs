@@ -10,7 +10,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 			node.Operator = Operators.Split;
 			this.CurrNode = node;
 
@@ -27,7 +27,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 			node.Operator = Operators.Split;
 			this.CurrNode = node;
 
@@ -44,7 +44,7 @@ namespace Galdezo.NObject
 			IScalarExpr		expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.When;
 			this.CurrNode = node;
@@ -62,7 +62,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.When;
 			this.CurrNode = node;
@@ -79,7 +79,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.Else;
 			this.CurrNode = node;
 
@@ -96,7 +96,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = EmptyElement.yg();
+			OqlElement		node = EmptyElement.Create();
 			node.Operator = Operators.Else;
 			this.CurrNode = node;
 
@@ -121,7 +121,7 @@ namespace Galdezo.NObject
 			IScalarExpr	expression
 		)
 		{
-			OqlElement		node = ScalarElement.ns(expression);
+			OqlElement		node = ScalarElement.Create(expression);
 
 			node.Operator = Operators.Then;
 			this.CurrNode = node;
@@ -139,7 +139,7 @@ namespace Galdezo.NObject
 			object	value
 		)
 		{
-			OqlElement		node = ScalarElement.ns(value);
+			OqlElement		node = ScalarElement.Create(value);
 
 			node.Operator = Operators.Then;
 			this.CurrNode = node;

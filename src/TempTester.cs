@@ -10,7 +10,7 @@ namespace Galdezo.NObject
 			string		expression
 		)
 		{
-			OqlElement		node = TesterElement.oa(expression);
+			OqlElement		node = TesterElement.Create(expression);
 
 			node.Operator = Operators.Newline;
 

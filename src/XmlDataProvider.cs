@@ -7,6 +7,15 @@ namespace Galdezo.NObject
         private bool inTransaction;
         private string fileName;
 
+        /// <summary>
+        /// 把对象保存在内存中, 用Load和Save读写XML文件
+        /// </summary>
+        /// <param name="fileName">XML文件</param>
+        public XmlDataProvider(string fileName)
+        {
+            SetFileName(fileName);
+        }
+
         #region Database Methods
 
         protected internal override void BeginTransaction()
@@ -39,9 +48,9 @@ namespace Galdezo.NObject
             ObjectSet setObject = this.GetCachedSubSet(filterObject, isGetSelf, getField, true);
             if (setObject == null)
             {
-                throw new Exception(filterObject.GetDataObject().ObjectTableInfo.GetAlias() + " not found");
+                throw new Exception(filterObject.GetDataObject().GetTableInfo().GetAlias() + " not found");
             }
-            return new ObjectSetReader(this.ObjectDataBase, filterObject.GetDataObject().ObjectTableInfo, setObject, false);
+            return new ObjectSetReader(this.GetObjectManager(), filterObject.GetDataObject().GetTableInfo(), setObject, false);
         }
 
         /// <summary>
@@ -60,7 +69,7 @@ namespace Galdezo.NObject
             {
                 throw new Exception(tableInfo.GetAlias() + " not found");
             }
-            return new ObjectSetReader(this.ObjectDataBase, tableInfo, setObject, false);
+            return new ObjectSetReader(this.GetObjectManager(), tableInfo, setObject, false);
         }
 
         #endregion
@@ -72,7 +81,7 @@ namespace Galdezo.NObject
         /// </summary>
         /// <param name="tableInfo"></param>
         /// <returns></returns>
-        internal override ObjectSet GetLocalObjectSet(TableInfo tableInfo)
+        internal override ObjectSet FindCachedSet(TableInfo tableInfo)
         {
             ObjectSet result = base.FindCachedSet(tableInfo);
             //如果获取不到，则添加
@@ -94,8 +103,25 @@ namespace Galdezo.NObject
 
         public void Load(SchemaInfo schemaInfo)
         {
-            ObjectSpace localObjectList = XmlHelper.Unserialize(this.FileName, ObjectDataBase, schemaInfo);
+            ObjectSpace localObjectList = XmlHelper.Unserialize(this.FileName, GetObjectManager(), schemaInfo);
+            for (int i = 0; i < localObjectList.Count; i++)
+                for (int j = 0; j < localObjectList[i].Count; j++)
+                    AcceptLoaded(localObjectList[i][j].GetDataObject());
             this.SetCacheSpace(localObjectList);
+        }
+
+        /// <summary>
+        /// 从文件读出的对象是已保存的对象: 字段值作为已提交的值
+        /// </summary>
+        private static void AcceptLoaded(DataObject dataObject)
+        {
+            FieldSet fields = dataObject.GetFieldValues();
+            for (int k = 0; k < fields.Count; k++)
+            {
+                fields.GetIndex(k).LoadValue(fields.GetIndex(k).GetValue());
+                fields.GetIndex(k).AcceptValue();
+            }
+            dataObject.AcceptChanges();
         }
 
         public void Save()
@@ -130,7 +156,7 @@ namespace Galdezo.NObject
         {
         }
 
-        internal override void ClearCache(TableInfo tableInfo)
+        internal override void ClearLocalCacheFor(TableInfo tableInfo)
         {
         }
     }
