@@ -9,7 +9,7 @@ namespace Galdezo.NObject
 
         public static OqlElement New(OqlElement element)
         {
-            return element;
+            return element.Clone();
         }
 
         public static implicit operator QueryCondition(BoolElement element)

@@ -290,7 +290,16 @@ namespace Galdezo.NObject
 			for(int count = filterFields.Count, index = 0; index < count; index++)
 			{
 				DataField filterField = filterFields.GetIndex(index);
-				if(filterField.IsValueEnabled() && !object.Equals(filterField.GetValue(), GetFieldValues().GetIndex(index).GetValue()))
+				object value = GetFieldValues().GetIndex(index).GetValue();
+				// 数组表示"其中之一", 与 SqlBuilder.BuildWhereSql 的 IN ( ... ) 一致
+				if(filterField.IsValueEnabled() && filterField.GetValue() is Array && !(filterField.GetValue() is byte[]))
+				{
+					if(value == null || Array.IndexOf((Array)filterField.GetValue(), Convert.ChangeType(value, ((Array)filterField.GetValue()).GetType().GetElementType())) < 0)
+					{
+						return false;
+					}
+				}
+				else if(filterField.IsValueEnabled() && !object.Equals(filterField.GetValue(), value))
 				{
 					return false;
 				}

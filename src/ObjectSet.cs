@@ -388,7 +388,7 @@ namespace Galdezo.NObject
 
                     if (calc.IsMatch(item.GetDataObject()))
                     {
-                        objectSet.Add(item);
+                        objectSet.Insert(0, item);
                         OperateObjectIf(op, item, i);
                     }
                 }
@@ -410,14 +410,8 @@ namespace Galdezo.NObject
                     if (op == RemoveMode.Delete)
                         item.GetDataObject().Delete();
                     return;
+                // the rows are gone from the database: no object is deleted that commit could remove later
                 case RemoveMode.RemoveCache:
-                    if (!item.GetDataObject().GetObjectManager().IsInTransaction())
-                    {
-                        RemoveAt(index);
-                    }
-                    else
-                        item.GetDataObject().GetObjectManager().AddObjectSet(this);
-                    break;
                 case RemoveMode.Remove:
                     RemoveAt(index);
                     break;
@@ -458,7 +452,7 @@ namespace Galdezo.NObject
                 IDataObject filter = filterObject;
                 if (dataObject.Match(filter))
                 {
-                    objectSet.Add(current);
+                    objectSet.Insert(0, current);
                     OperateObjectIf(op, current, i);
                 }
 			}

@@ -346,7 +346,7 @@ namespace Galdezo.NObject
 		}
 
 		/// <summary>
-		/// A literal: strings, dates and guids quoted, numbers in the invariant culture, booleans as 1/0, null as Null.
+		/// A literal: strings, dates and guids quoted, numbers in the invariant culture, booleans as '1'/'0' (which SQL Server, PostgreSQL and MySQL all take), null as Null.
 		/// </summary>
 		private static OqlElement CreateLiteral( object value )
 		{
@@ -366,7 +366,7 @@ namespace Galdezo.NObject
 			}
 			if ( value is bool )
 			{
-				return StringValueElement.Create( (bool) value ? "1" : "0", false );
+				return StringValueElement.Create( (bool) value ? "1" : "0", true );
 			}
 			if ( value is byte[] )
 			{

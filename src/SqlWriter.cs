@@ -251,7 +251,8 @@ namespace Galdezo.NObject
 
 		/// <summary>
 		/// Brackets around an element that binds looser than the operator that holds it: its own operator,
-		/// or for a first element whose operator is not a prefix, the operator of the next element.
+		/// or for a first element whose operator is not a prefix, the operator of the next element. A right
+		/// operand of - / or * at the same level keeps its brackets: a * (b / c) is not a * b / c in integers.
 		/// </summary>
 		private static bool NeedBrackets( OqlElement element )
 		{
@@ -281,7 +282,7 @@ namespace Galdezo.NObject
 			{
 				return true;
 			}
-			return ownOperator && binding == holder.PriorityNo && holder.NeedParentheses;
+			return ownOperator && binding == holder.PriorityNo && ( holder.NeedParentheses || holder == Operators.Multiply );
 		}
 
 		#endregion

@@ -18,8 +18,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		public static OqlElement New(OqlElement element)
 		{
-
-			return element;
+			return element.Clone();
 		}
 		#region IScalarExpr Members
 

@@ -104,24 +104,14 @@ namespace Galdezo.NObject
         public void Load(SchemaInfo schemaInfo)
         {
             ObjectSpace localObjectList = XmlHelper.Unserialize(this.FileName, GetObjectManager(), schemaInfo);
+            //从文件读出的对象是已保存的对象: 像缓存一样用ObjectSetReader把每个对象读入它自己
             for (int i = 0; i < localObjectList.Count; i++)
-                for (int j = 0; j < localObjectList[i].Count; j++)
-                    AcceptLoaded(localObjectList[i][j].GetDataObject());
-            this.SetCacheSpace(localObjectList);
-        }
-
-        /// <summary>
-        /// 从文件读出的对象是已保存的对象: 字段值作为已提交的值
-        /// </summary>
-        private static void AcceptLoaded(DataObject dataObject)
-        {
-            FieldSet fields = dataObject.GetFieldValues();
-            for (int k = 0; k < fields.Count; k++)
             {
-                fields.GetIndex(k).LoadValue(fields.GetIndex(k).GetValue());
-                fields.GetIndex(k).AcceptValue();
+                ObjectSetReader reader = new ObjectSetReader(GetObjectManager(), localObjectList[i].GetTableInfo(), localObjectList[i], false);
+                for (int j = 0; j < localObjectList[i].Count; j++)
+                    reader.ReadNext(localObjectList[i][j], null);
             }
-            dataObject.AcceptChanges();
+            this.SetCacheSpace(localObjectList);
         }
 
         public void Save()
