@@ -20,11 +20,6 @@ namespace Galdezo.NObject
 			m_stateData = new FieldStateData(this);
 		}
 
-		internal DataObject GetDataObject()
-		{
-			return m_owner;
-		}
-
 		internal FieldInfoBase GetFieldInfo()
 		{
 			return m_fieldInfo;
@@ -168,7 +163,7 @@ namespace Galdezo.NObject
 		{
 			get
 			{
-				return GetDataObject();
+				return m_owner;
 			}
 		}
 
