@@ -9,10 +9,6 @@ namespace Galdezo.NObject
 		public AccessDataProvider(ConnectionProviderBase connectionProvider):base(connectionProvider)
 		{}
 
-		/// <param name="connectionProvider"></param>
-		/// <param name="useLocalCache"></param>
-		public AccessDataProvider(ConnectionProviderBase connectionProvider,bool useLocalCache):base(connectionProvider,useLocalCache)
-		{}
 
 		#region Create SqlBuilder
 		// ***************************************

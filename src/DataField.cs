@@ -168,17 +168,6 @@ namespace Galdezo.NObject
 		}
 
 		/// <summary>
-		/// The field information (metadata) of this field.
-		/// </summary>
-		public FieldInfoBase FieldInfo
-		{
-			get
-			{
-				return GetFieldInfo();
-			}
-		}
-
-		/// <summary>
 		/// Gets or sets the value of this field. An assigned value is converted to the field's data type.
 		/// </summary>
 		public object Value

@@ -102,11 +102,11 @@ namespace Galdezo.NObject
 				{
 					if(updateSet == null)
 					{
-						updateSet = update.Set(dataField.FieldInfo,dataField.Value);
+						updateSet = update.Set(dataField.GetFieldInfo(),dataField.Value);
 					}
 					else
 					{
-						updateSet = updateSet.Assign(dataField.FieldInfo,dataField.Value);
+						updateSet = updateSet.Assign(dataField.GetFieldInfo(),dataField.Value);
 					}
 				}
 			}

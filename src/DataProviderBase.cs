@@ -340,11 +340,6 @@ namespace Galdezo.NObject
 			return sql;
 		}
 
-		internal void ExecuteCommand(string sql, QueryParams queryParams)
-		{
-			ExecuteNonQuery(sql, queryParams);
-		}
-
 		internal int ExecuteNonQuery(string sql, QueryParams queryParams = null)
 		{
 			return getConnection().ExecuteNonQuery(sql, queryParams);

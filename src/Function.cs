@@ -64,7 +64,7 @@ namespace Galdezo.NObject
 				#region <wrapping>
 				if(param is IScalarExpr)  
 				{ 
-					exprParam = (param as IScalarExpr).GetScalarElement(); 
+					exprParam = ScalarElement.Create(param as IScalarExpr); 
 				} 
 				else if(param is IVectorExpr) 
 				{ 
@@ -76,7 +76,7 @@ namespace Galdezo.NObject
 				} 
 				else if(param is OqlElement) 
 				{ 
-					exprParam = param as OqlElement; 
+					exprParam = (param as OqlElement).Clone(); 
 				} 
 				else
 				{ 

@@ -374,26 +374,26 @@ namespace Galdezo.NObject
 		{
 			QueryParams queryParams = null;
 			string sql = GetDataProvider().OqlToSql(deleteQuery, out queryParams);
-			GetDataProvider().ExecuteCommand(sql, queryParams);
+			GetDataProvider().ExecuteNonQuery(sql, queryParams);
 		}
 
 		public void ExecuteCommand(InsertQuery insertQuery)
 		{
 			QueryParams queryParams = null;
 			string sql = GetDataProvider().OqlToSql(insertQuery, out queryParams);
-			GetDataProvider().ExecuteCommand(sql, queryParams);
+			GetDataProvider().ExecuteNonQuery(sql, queryParams);
 		}
 
 		public void ExecuteCommand(UpdateQuery updateQuery)
 		{
 			QueryParams queryParams = null;
 			string sql = GetDataProvider().OqlToSql(updateQuery, out queryParams);
-			GetDataProvider().ExecuteCommand(sql, queryParams);
+			GetDataProvider().ExecuteNonQuery(sql, queryParams);
 		}
 
 		public void ExecuteCommand(string sql)
 		{
-			GetDataProvider().ExecuteCommand(sql, (QueryParams)null);
+			GetDataProvider().ExecuteNonQuery(sql, (QueryParams)null);
 		}
 
 		internal void NotifyBeforeCommit(DataObject dataObject) 

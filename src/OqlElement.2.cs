@@ -322,7 +322,7 @@ namespace Galdezo.NObject
 		}
 
 		/// <summary>
-		/// A token: a string as raw text, another value as a literal.
+		/// A token: a string as raw text, another value as Create( object ) makes it.
 		/// </summary>
 		internal static OqlElement Id( object id )
 		{
@@ -330,7 +330,7 @@ namespace Galdezo.NObject
 			{
 				return StringElement.Create( (string) id );
 			}
-			return CreateLiteral( id );
+			return Create( id );
 		}
 
 		private static OqlElement CreateScalar()
@@ -621,7 +621,7 @@ namespace Galdezo.NObject
 
 		protected override OqlElement DoNewElement()
 		{
-			return CreateCondition();
+			return Create();
 		}
 	}
 
@@ -661,11 +661,6 @@ namespace Galdezo.NObject
 			OqlElement element = StringElement.Create( condition );
 			element.Operator = Operators.None;
 			return Wrap( element );
-		}
-
-		private static OqlElement CreateCondition()
-		{
-			return new ConditionElement();
 		}
 
 		private static OqlElement Wrap( OqlElement element )

@@ -6,10 +6,6 @@ namespace Galdezo.NObject
         public OracleDataProvider(ConnectionProviderBase connectionProvider):base(connectionProvider)
         {}
 
-        /// <param name="connectionProvider"></param>
-        /// <param name="useLocalCache"></param>
-        public OracleDataProvider(ConnectionProviderBase connectionProvider,bool useLocalCache):base(connectionProvider,useLocalCache)
-        {}
 
         #region Methods
 

@@ -48,7 +48,7 @@ namespace Galdezo.NObject
 
 		internal static DbType GetDbType(DataField dataField)
 		{
-			switch(dataField.FieldInfo.GetDataType())
+			switch(dataField.GetFieldInfo().GetDataType())
 			{
 				case DataType.Binary:
 				case DataType.Blob:

@@ -6,10 +6,6 @@ namespace Galdezo.NObject
         public SqlServerDataProvider(ConnectionProviderBase connectionProvider):base(connectionProvider)
         {}
 
-        /// <param name="connectionProvider"></param>
-        /// <param name="useLocalCache"></param>
-        public SqlServerDataProvider(ConnectionProviderBase connectionProvider,bool useLocalCache):base(connectionProvider,useLocalCache)
-        {}
 
         #region Methods
 

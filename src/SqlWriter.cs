@@ -20,10 +20,9 @@ namespace Galdezo.NObject
 		private bool _option2;
 		private bool _option3;
 
-		private SqlWriter( ISqlBuilder sqlBuilder, bool keepLineBreaks, bool text )
+		private SqlWriter( ISqlBuilder sqlBuilder, bool keepLineBreaks )
 		{
-			_option2 = text;
-			_sqlBuilder = _option2 ? new AliasSqlBuilder() : sqlBuilder;
+			_sqlBuilder = sqlBuilder;
 			_buffer = new StringBuilder();
 			_pending = false;
 			_token1 = " ";
@@ -41,7 +40,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		internal static string Write( OqlElement root, ISqlBuilder sqlBuilder )
 		{
-			return new SqlWriter( sqlBuilder, true, false ).WriteTree( root );
+			return new SqlWriter( sqlBuilder, true ).WriteTree( root );
 		}
 
 		/// <summary>
@@ -49,15 +48,15 @@ namespace Galdezo.NObject
 		/// </summary>
 		internal static string Write( OqlElement root, bool keepLineBreaks )
 		{
-			return new SqlWriter( OQL.DefaultSqlBuilder, keepLineBreaks, false ).WriteTree( root );
+			return new SqlWriter( OQL.DefaultSqlBuilder, keepLineBreaks ).WriteTree( root );
 		}
 
 		/// <summary>
-		/// The text of the tree, with tables and fields named by their aliases and values as literals.
+		/// The text of the tree, written with OQL.DefaultSqlBuilder.
 		/// </summary>
 		internal static string WriteText( OqlElement root )
 		{
-			return new SqlWriter( null, true, true ).WriteTree( root );
+			return Write( root, true );
 		}
 
 		#endregion
@@ -80,7 +79,7 @@ namespace Galdezo.NObject
 
 			if ( oqlOperator != null && ( element.Index > 0 || oqlOperator.NeedChildren ) )
 			{
-				Append( oqlOperator.Symbol );
+				Append( _option1 ? oqlOperator.Symbol : oqlOperator.Symbol.Replace( _token4, _token1 ) );
 			}
 			if ( NeedBrackets( element ) )
 			{
@@ -145,11 +144,6 @@ namespace Galdezo.NObject
 			{
 				return;
 			}
-			if ( !_option1 )
-			{
-				text = text.Replace( _token4, _token1 );
-			}
-
 			if ( _buffer.Length > 0 && _buffer[ _buffer.Length - 1 ] == _token2[0] )
 			{
 				text = text.TrimStart();
@@ -286,26 +280,5 @@ namespace Galdezo.NObject
 		}
 
 		#endregion
-
-		/// <summary>
-		/// Names tables and fields by their aliases, and writes data fields as literals (WriteText).
-		/// </summary>
-		private class AliasSqlBuilder : ISqlBuilder
-		{
-			public string ToSqlString( TableInfo tableInfo )
-			{
-				return tableInfo.GetAlias();
-			}
-
-			public string ToSqlString( FieldInfoBase fieldInfo )
-			{
-				return fieldInfo.GetAlias();
-			}
-
-			public string ToSqlString( DataField dataField )
-			{
-				return CustomSqlBuilder.Default.ToSqlString( dataField );
-			}
-		}
 	}
 }

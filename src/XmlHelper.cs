@@ -75,10 +75,10 @@ namespace Galdezo.NObject
 							{
 								ThrowInvalidFormat();
 							}
-							DataType dataType = dataField.FieldInfo.GetDataType();
+							DataType dataType = dataField.GetFieldInfo().GetDataType();
 							if (node4.Value == null || node4.Value == string.Empty)
 							{
-								if (!dataField.FieldInfo.IsNullable)
+								if (!dataField.GetFieldInfo().IsNullable)
 								{
 									ProcNullableField(dataType,dataField);
 								}
@@ -269,13 +269,13 @@ namespace Galdezo.NObject
 							DataField dataField = dataObject.GetDataObject().Fields[k];
 							if (!dataField.IsLazyLoad)
 							{
-								if (dataField.FieldInfo.GetDataType() == DataType.Binary || dataField.FieldInfo.GetDataType() == DataType.Blob)
+								if (dataField.GetFieldInfo().GetDataType() == DataType.Binary || dataField.GetFieldInfo().GetDataType() == DataType.Blob)
 								{
-									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.FieldInfo.GetAlias())).Value = Convert.ToBase64String((byte[])dataField.Value);
+									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = Convert.ToBase64String((byte[])dataField.Value);
 								}
 								else
 								{
-									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.FieldInfo.GetAlias())).Value = dataField.ValueString;
+									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
 								}
 							}
 						}

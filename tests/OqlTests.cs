@@ -157,6 +157,20 @@ namespace Galdezo.NObject.Tests
 				Sql(OQL.Select(OQL.Case().When(C.Id > 1).Then(C.Name).When(C.Id == 1 | C.Id == 0).Then("o'k").Else("z").End()).From(C)));
 			Assert.Equal(All + "Case \"Customers\".\"Id\" When 1 Then 2 Else 3 End = 2 Or \"Customers\".\"Id\" = 1",
 				Sql(OQL.SelectFrom(C).Where(OQL.Criteria(OQL.Case(C.Id).When(1).Then(2).Else(3).End()).Equal(2).Or(C.Id).Equal(1))));
+
+			// one function used twice keeps its arguments in both places; a data field argument is a value
+			ValueFunction n = OqlAggregate.Count(O);
+			ValueFunction m = OqlAggregate.Max(O.Amount + 1);
+			Assert.Equal("Select COUNT(*), MAX(\"Orders\".\"Amount\" + 1) From \"Orders\" Group By \"Orders\".\"CustomerId\" Having COUNT(*) > 1 And MAX(\"Orders\".\"Amount\" + 1) > 2",
+				Sql(OQL.Select(n, m).From(O).GroupBy(O.CustomerId).Having(n > 1 & m > 2)));
+			Customer ann = new Customer { Name = "Ann" };
+			Assert.Equal(All + "COALESCE(\"Customers\".\"Name\", 'Ann') = 'Ann'",
+				Sql(OQL.SelectFrom(C).Where(new Coalesce(C.Name, ann.Fields.FieldByInfo(C.Name)) == "Ann")));
+		}
+
+		private class Coalesce : ValueFunction
+		{
+			public Coalesce(params object[] values) : base("Coalesce", "COALESCE", values) { }
 		}
 
 		[Fact]

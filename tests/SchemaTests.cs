@@ -137,7 +137,7 @@ namespace Galdezo.NObject.Tests
 			c.Name = "Ann";
 			Assert.True(c.IsNew);
 			Assert.True(c.IsModified);
-			Assert.Same(CustomerInfo.Instance.Name, c.Fields[1].FieldInfo);
+			Assert.Same(CustomerInfo.Instance.Name, c.Fields[1].GetFieldInfo());
 			Assert.Equal("Ann", c.Fields[1].Value);
 
 			// Reset of a new object drops the edits: it stays new, without values
