@@ -123,13 +123,14 @@ namespace Galdezo.NObject.Example
 			File.Delete(file);
 			XmlDataProvider xml = new XmlDataProvider(file);
 			ObjectManager om = new ObjectManager(xml);
+			Console.WriteLine("== XML file " + file);
 			Store(om);
 			xml.Save();
 
 			xml = new XmlDataProvider(file);
 			om = new ObjectManager(xml);
 			xml.Load(Library.Schema);
-			Work("XML file " + file, om);
+			Work("read back from " + file, om);
 			xml.Save();
 
 			// a database through ODBC
@@ -141,8 +142,9 @@ namespace Galdezo.NObject.Example
 				om.ExecuteCommand("CREATE TABLE IF NOT EXISTS \"Books\" (\"Id\" integer PRIMARY KEY, \"AuthorId\" integer, \"Title\" varchar(100), \"Price\" numeric(10,2))");
 				om.ExecuteCommand(OQL.DeleteFrom(b).Where(b.Id > 0));
 				om.ExecuteCommand(OQL.DeleteFrom(AuthorInfo.Instance).Where(AuthorInfo.Instance.Id > 0));
+				Console.WriteLine("== database");
 				Store(om);
-				Work("database", om);
+				Work("read back from the database", om);
 			}
 
 			// the SQL of an OQL query
@@ -176,6 +178,7 @@ namespace Galdezo.NObject.Example
 				book.Title = titles[i];
 				book.Price = prices[i];
 				book.Save();
+				Console.WriteLine("  stored book " + book.Id + ": " + book.Title);
 			}
 			om.Commit();
 		}
