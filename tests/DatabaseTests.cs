@@ -35,17 +35,6 @@ namespace Galdezo.NObject.Tests
 		private static readonly OrderInfo O = OrderInfo.Instance;
 		private static readonly DateTime Born = new DateTime(1990, 5, 17, 8, 30, 15, 250);
 
-		private static Customer NewCustomer(ObjectManager om, int id, string name, bool active, object birth)
-		{
-			Customer c = (Customer)om.CreateTableObject(C);
-			c.Id = id;
-			c.Name = name;
-			c.Active = active;
-			c.Birth = birth;
-			Assert.True(c.Save());
-			return c;
-		}
-
 		private static Order NewOrder(ObjectManager om, int id, int customerId, decimal amount, string note)
 		{
 			Order o = (Order)om.CreateTableObject(O);
@@ -63,9 +52,9 @@ namespace Galdezo.NObject.Tests
 		private static ObjectManager Seed()
 		{
 			ObjectManager om = Db.Fresh();
-			NewCustomer(om, 1, "Ann", true, Born);
-			NewCustomer(om, 2, null, false, null);
-			NewCustomer(om, 3, "Cy", true, Born.AddDays(1));
+			Shop.NewCustomer(om, 1, "Ann", true, Born);
+			Shop.NewCustomer(om, 2, null, false, null);
+			Shop.NewCustomer(om, 3, "Cy", true, Born.AddDays(1));
 			NewOrder(om, 10, 1, 12.34m, "first");
 			NewOrder(om, 11, 1, 0.5m, null);
 			NewOrder(om, 12, 3, 100m, "third");
@@ -154,7 +143,7 @@ namespace Galdezo.NObject.Tests
 			om.BeginTransaction();
 			Assert.True(om.InTransaction);
 			Assert.Equal(1, om.TransactionLevel);
-			Customer dan = NewCustomer(om, 4, "Dan", true, Born);
+			Customer dan = Shop.NewCustomer(om, 4, "Dan", true, Born);
 			Customer ann = (Customer)om.GetObject(C.Id, 1);
 			ann.Name = "Rolled";
 			ann.Save();
@@ -207,7 +196,7 @@ namespace Galdezo.NObject.Tests
 			Assert.Throws<Exception>(() => om.Rollback());
 
 			// the manager still works after the transactions
-			NewCustomer(om, 5, "Eve", false, null);
+			Shop.NewCustomer(om, 5, "Eve", false, null);
 			Assert.Equal("Eve", ((Customer)outside.GetObject(C.Id, 5)).Name);
 		}
 

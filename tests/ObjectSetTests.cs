@@ -21,21 +21,11 @@ namespace Galdezo.NObject.Tests
 		{
 			Shop.Init();
 			om = new ObjectManager(new XmlDataProvider(Path.Combine(Path.GetTempPath(), "nobject-t6-" + Guid.NewGuid().ToString("N") + ".xml")));
-			AddCustomer(om, 1, "Ann", true, new DateTime(1990, 1, 1));
-			AddCustomer(om, 2, "bob ", false, Y85);
-			AddCustomer(om, 3, "Cid", true, Y85);
-			AddCustomer(om, 4, "Dan", false, null);
+			Shop.NewCustomer(om, 1, "Ann", true, new DateTime(1990, 1, 1));
+			Shop.NewCustomer(om, 2, "bob ", false, Y85);
+			Shop.NewCustomer(om, 3, "Cid", true, Y85);
+			Shop.NewCustomer(om, 4, "Dan", false, null);
 			return om.GetObjectSet(C);
-		}
-
-		private static void AddCustomer(ObjectManager om, int id, string name, bool active, object birth)
-		{
-			Customer c = (Customer)om.CreateTableObject(C);
-			c.Id = id;
-			c.Name = name;
-			c.Active = active;
-			c.Birth = birth;
-			Assert.True(c.Save());
 		}
 
 		private static int[] Ids(ObjectSet set)

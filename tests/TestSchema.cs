@@ -75,6 +75,20 @@ namespace Galdezo.NObject.Tests
 		}
 
 		/// <summary>
+		/// Creates and saves a customer through the manager.
+		/// </summary>
+		public static Customer NewCustomer(ObjectManager om, int id, string name, bool active, object birth)
+		{
+			Customer c = (Customer)om.CreateTableObject(CustomerInfo.Instance);
+			c.Id = id;
+			c.Name = name;
+			c.Active = active;
+			c.Birth = birth;
+			Assert.True(c.Save());
+			return c;
+		}
+
+		/// <summary>
 		/// SQL text with its white space collapsed.
 		/// </summary>
 		public static string Flat(string sql)
