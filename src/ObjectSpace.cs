@@ -7,8 +7,6 @@ namespace Galdezo.NObject
 	/// </summary>
 	public class ObjectSpace : Collection
 	{
-		private SchemaInfo _schema;
-
 		public ObjectSpace()
 		{
 		}
@@ -16,7 +14,6 @@ namespace Galdezo.NObject
 		/// <param name="schema">对象集所属的模式</param>
 		public ObjectSpace(SchemaInfo schema)
 		{
-			_schema = schema;
 		}
 
 		/// <summary>

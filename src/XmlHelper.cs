@@ -271,7 +271,7 @@ namespace Galdezo.NObject
 							{
 								if (dataField.GetFieldInfo().GetDataType() == DataType.Binary || dataField.GetFieldInfo().GetDataType() == DataType.Blob)
 								{
-									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = Convert.ToBase64String((byte[])dataField.Value);
+									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
 								}
 								else
 								{

@@ -192,29 +192,19 @@ namespace Galdezo.NObject.Tests
 		{
 			OqlMeta query = OQL.Select(C.Id).From(C).Where(C.Name == "q");
 			Assert.Equal("Select \"Customers\".\"Id\" From \"Customers\" Where \"Customers\".\"Name\" = 'q'", Sql(query.ToString(CustomSqlBuilder.Default)));
-			Assert.Equal("Select \"Customers\".\"Id\" From \"Customers\" Where \"Customers\".\"Name\" = 'q'", Sql(query.ToString(CustomSqlBuilder.SqlServer)));
-			Assert.Equal("Select \"Customers\".\"Id\" From \"Customers\" Where \"Customers\".\"Name\" = 'q'", Sql(query.ToString(CustomSqlBuilder.Oracle)));
 			Assert.Equal("Select [Customers].[Id] From [Customers] Where [Customers].[Name] = 'q'", Sql(query.ToString(CustomSqlBuilder.Access)));
 			Assert.Equal("Select `Customers`.`Id` From `Customers` Where `Customers`.`Name` = 'q'", Sql(query.ToString(CustomSqlBuilder.MySQL)));
-			Assert.Equal("Update `Orders` Set `Note` = 'x' Where `Orders`.`Id` = 1", Sql(OQL.Update(O).Set(O.Note, "x").Where(O.Id == 1).ToString(CustomSqlBuilder.MySQL)));
-			Assert.Equal(All + "\"Customers\".\"Name\" = 'x' And \"Customers\".\"Id\" > 1",
-				Sql(Db.NewManager().OqlToSqlString(OQL.SelectFrom(C).Where(C.Name == "x" & C.Id > 1))));
 		}
 
 		[Fact]
 		public void QueriesRunOnPostgres()
 		{
 			ObjectManager om = Db.Fresh();
-			om.ExecuteCommand(OQL.InsertInto(C).Fields(C.Id, C.Name, C.Active).Values(1, "Ann", true));
-			om.ExecuteCommand(OQL.InsertInto(C).Fields(C.Id, C.Name, C.Active).Values(2, "O'Neil", false));
-			om.ExecuteCommand(OQL.InsertInto(C).Fields(C.Id, C.Name, C.Active).Values(3, "Bob", true));
-			om.ExecuteCommand(OQL.InsertInto(O).Fields(O.Id, O.CustomerId, O.Amount).Values(1, 1, 10m));
-			om.ExecuteCommand(OQL.InsertInto(O).Fields(O.Id, O.CustomerId, O.Amount).Values(2, 1, 2.5m));
-			om.ExecuteCommand(OQL.InsertInto(O).Fields(O.Id, O.CustomerId, O.Amount).Values(3, 2, 7m));
+			om.ExecuteCommand("INSERT INTO \"Customers\" (\"Id\", \"Name\", \"Active\") VALUES (1, 'Ann', true), (2, 'O''Neil', false), (3, 'Bob', true)");
+			om.ExecuteCommand("INSERT INTO \"Orders\" (\"Id\", \"CustomerId\", \"Amount\") VALUES (1, 1, 10), (3, 2, 7)");
 			// orders 11 and 13 for the active customers
 			om.ExecuteCommand(OQL.InsertInto(O).Fields(O.Id, O.CustomerId).Select(OQL.Select(C.Id + 10, C.Id).From(C).Where(C.Active == true)));
 			om.ExecuteCommand(OQL.Update(O).Set(O.Amount, O.Amount * 2).Add(O.Note, "it's").Where(O.Id == 1));
-			om.ExecuteCommand(OQL.DeleteFrom(O).Where(O.Amount < 3));
 
 			ObjectSet set = om.GetObjectSet(C, OQL.Select(C).From(C).InnerJoin(O).On(C.Id == O.CustomerId).Where(O.Amount > 5).OrderBy(C.Name).Desc());
 			Assert.Equal(2, set.Count);

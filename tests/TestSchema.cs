@@ -38,7 +38,7 @@ namespace Galdezo.NObject.Tests
 		{
 			ObjectManager om = NewManager();
 			om.ExecuteCommand("DROP TABLE IF EXISTS \"Orders\", \"Customers\", \"Categories\"");
-			om.ExecuteCommand("CREATE TABLE \"Customers\" (\"Id\" integer PRIMARY KEY, \"Name\" varchar(50), \"Active\" boolean, \"Birth\" timestamp)");
+			om.ExecuteCommand("CREATE TABLE \"Customers\" (\"Id\" integer PRIMARY KEY, \"Name\" varchar(50), \"Active\" boolean, \"Birth\" timestamp, \"Photo\" bytea)");
 			om.ExecuteCommand("CREATE TABLE \"Orders\" (\"Id\" integer PRIMARY KEY, \"CustomerId\" integer NOT NULL, \"Amount\" numeric(10,2), \"Note\" varchar(100))");
 			om.ExecuteCommand("CREATE TABLE \"Categories\" (\"Id\" integer PRIMARY KEY, \"Title\" varchar(50))");
 			return om;
@@ -100,7 +100,7 @@ namespace Galdezo.NObject.Tests
 	public sealed class CustomerInfo : TableInfo
 	{
 		public static readonly CustomerInfo Instance = new CustomerInfo();
-		public readonly FieldInfo Id, Name, Active, Birth;
+		public readonly FieldInfo Id, Name, Active, Birth, Photo;
 
 		private CustomerInfo() : base(Shop.Schema, "Customer", "Customer", "Customers", "", CacheType.None, false)
 		{
@@ -108,6 +108,7 @@ namespace Galdezo.NObject.Tests
 			Name = new FieldInfo(this, "Name", "Name", "Name", DataType.String, 50, 0, null, false, false, true, false, false);
 			Active = new FieldInfo(this, "Active", "Active", "Active", DataType.Bool, 0, 0, null, false, false, true, false, false);
 			Birth = new FieldInfo(this, "Birth", "Birth", "Birth", DataType.DateTime, 0, 0, null, false, false, true, false, false);
+			Photo = new FieldInfo(this, "Photo", "Photo", "Photo", DataType.Binary, 0, 0, null, false, false, true, false, false);
 			AddIndexField(new IndexInfo(this, "PK_Customers", true), Id);
 		}
 
@@ -143,6 +144,12 @@ namespace Galdezo.NObject.Tests
 		{
 			get { return Fields.FieldByInfo(CustomerInfo.Instance.Birth).Value; }
 			set { Fields.FieldByInfo(CustomerInfo.Instance.Birth).Value = value; }
+		}
+
+		public byte[] Photo
+		{
+			get { return (byte[])Fields.FieldByInfo(CustomerInfo.Instance.Photo).Value; }
+			set { Fields.FieldByInfo(CustomerInfo.Instance.Photo).Value = value; }
 		}
 	}
 

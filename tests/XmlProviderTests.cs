@@ -41,7 +41,7 @@ namespace Galdezo.NObject.Tests
 			XmlDataProvider xml;
 			ObjectManager om = Open(false, out xml);
 			Customer ann = (Customer)om.CreateTableObject(CustomerInfo.Instance);
-			ann.Id = 1; ann.Name = "Ann"; ann.Active = true; ann.Birth = new DateTime(1990, 5, 6, 12, 30, 0);
+			ann.Id = 1; ann.Name = "Ann"; ann.Active = true; ann.Birth = new DateTime(1990, 5, 6, 12, 30, 0); ann.Photo = new byte[] { 1, 2, 3 };
 			Assert.True(ann.Save());
 			Customer bob = (Customer)om.CreateTableObject(CustomerInfo.Instance);
 			bob.Id = 2; bob.Name = "Bob"; bob.Active = false;
@@ -192,8 +192,8 @@ namespace Galdezo.NObject.Tests
 			ObjectManager om = Open(true, out xml);
 			string text = XmlHelper.Serialize(om.GetObjectSet(CustomerInfo.Instance));
 			Assert.Equal("<ObjectSpace><ObjectSet Name=\"Customer\">"
-				+ "<Object Id=\"1\" Name=\"Ann\" Active=\"True\" Birth=\"1990-05-06 12:30:00\" />"
-				+ "<Object Id=\"2\" Name=\"Bob\" Active=\"False\" Birth=\"\" />"
+				+ "<Object Id=\"1\" Name=\"Ann\" Active=\"True\" Birth=\"1990-05-06 12:30:00\" Photo=\"AQID\" />"
+				+ "<Object Id=\"2\" Name=\"Bob\" Active=\"False\" Birth=\"\" Photo=\"\" />"
 				+ "</ObjectSet></ObjectSpace>", text);
 			XmlDocument saved = new XmlDocument();
 			saved.Load(file);
@@ -206,7 +206,11 @@ namespace Galdezo.NObject.Tests
 			Assert.Equal("Ann", ann.Name);
 			Assert.True(ann.Active);
 			Assert.Equal(new DateTime(1990, 5, 6, 12, 30, 0), ann.Birth);
-			Assert.Null(((Customer)back.Find(CustomerInfo.Instance.Id == 2)).Birth);
+			Assert.Equal(new byte[] { 1, 2, 3 }, ann.Photo);
+			Customer bob = (Customer)back.Find(CustomerInfo.Instance.Id == 2);
+			Assert.Null(bob.Birth);
+			// a null binary value is written as an empty attribute and read back as an empty value
+			Assert.Empty(bob.Photo);
 			// other callers still get new objects, ready to be inserted elsewhere
 			Assert.True(ann.IsNew);
 
