@@ -693,7 +693,7 @@ namespace Galdezo.NObject {
             return ((IVectorExpr)GetTable()).GetVectorElement();
         }
         OqlElement IOqlVectorExpr.GetVectorElement(OqlOperator i_nextVectorSource) {
-            return ((IVectorExpr)GetTable()).GetVectorElement();
+            return ((IOqlVectorExpr)GetTable()).GetVectorElement(i_nextVectorSource);
         }
     }
     /// <summary>The SqlBuilder class handles the construction of individual sql strings, contains (generated sql and parameters) and maintains the quote character.</summary>

@@ -201,7 +201,7 @@ namespace Galdezo.NObject
 		#region - internal bool CheckIsSplit() -
 		internal bool CheckIsSplit()
 		{
-			return Operator.Symbol.Replace("\r\n","") == String.Empty;
+			return Operator == null || Operator.Symbol.Replace("\r\n","") == String.Empty;
 		}
 		#endregion
 
@@ -230,6 +230,7 @@ namespace Galdezo.NObject
 			}
 			
 			if(this.Parent != null 
+				&& this.Operator != null
 				&& this.Operator.PriorityNo == this.Parent.Operator.PriorityNo
 				)
 			{

@@ -227,7 +227,7 @@ namespace Galdezo.NObject
 			for ( int index = xoe.Index + 1; index < xoe.Parent.Children.Count; index++ )
 			{
 				OqlElement xef = xoe.Parent.Children[index];
-				if ( xef.Operator == oqlOperator ) return xoe;
+				if ( xef.Operator == oqlOperator ) return xef;
 			}
 			return null;
 		}

@@ -197,6 +197,26 @@ namespace Galdezo.NObject.Tests
 		}
 
 		[Fact]
+		public void QueryTreeLookups()
+		{
+			// the From and Where clauses of a select, not the select list
+			OqlMeta query = OQL.Select(C.Id).From(C).Where(C.Id == 1);
+			Assert.Same(C, query.GetFromTable());
+			Assert.IsType<ConditionElement>(query.GetWhereCondition());
+
+			// an element without an operator counts as None: it neither splits from nor shares its parent's level
+			OqlElement root = new EmptyElement();
+			root.Operator = Operators.And;
+			OqlElement bare = new EmptyElement();
+			root.Children.Add(bare);
+			OqlElement leaf = new EmptyElement();
+			leaf.Operator = Operators.Or;
+			bare.Children.Add(leaf);
+			Assert.Equal(1, bare.Level2);
+			Assert.Equal(1, leaf.Level2);
+		}
+
+		[Fact]
 		public void QueriesRunOnPostgres()
 		{
 			ObjectManager om = Db.Fresh();
