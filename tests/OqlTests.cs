@@ -204,7 +204,7 @@ namespace Galdezo.NObject.Tests
 			Assert.Same(C, query.GetFromTable());
 			Assert.IsType<ConditionElement>(query.GetWhereCondition());
 
-			// an element without an operator counts as None: it neither splits from nor shares its parent's level
+			// an element without an operator counts as None: a level of its own under And, which its children share
 			OqlElement root = new EmptyElement();
 			root.Operator = Operators.And;
 			OqlElement bare = new EmptyElement();
