@@ -7,7 +7,7 @@ using Xunit;
 namespace Galdezo.NObject.Tests
 {
 	/// <summary>
-	/// Issue 3: schema definitions read back through the public surface, and data objects whose
+	/// Schema definitions read back through the public surface, and data objects whose
 	/// field values carry state (new, modified, saved, committed, deleted).
 	/// </summary>
 	public class SchemaTests

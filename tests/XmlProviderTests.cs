@@ -8,7 +8,7 @@ using Xunit;
 namespace Galdezo.NObject.Tests
 {
 	/// <summary>
-	/// Issue 7: the XML-file provider (XmlDataProvider) and XmlHelper, with no server.
+	/// The XML-file provider (XmlDataProvider) and XmlHelper, with no server.
 	/// </summary>
 	public class XmlProviderTests : IDisposable
 	{
@@ -105,7 +105,7 @@ namespace Galdezo.NObject.Tests
 			}
 			Assert.Equal(2, read);
 
-			// a loaded object saved again must not be added a second time (C6)
+			// a loaded object saved again must not be added a second time
 			ann.Name = "Anna";
 			Assert.True(ann.Save());
 			Assert.True(second.Delete());
