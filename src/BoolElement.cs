@@ -14,13 +14,13 @@ namespace Galdezo.NObject
 
         public static implicit operator QueryCondition(BoolElement element)
         {
-            QueryCondition boolExpression = new QueryCondition();
+            QueryCondition condition = new QueryCondition();
             EmptyElement node = new EmptyElement();
             node.Operator = Operators.Criteria;
             element.Operator = Operators.Criteria;
             node.Children.Add(element);
-            boolExpression.PrevNode = node;
-            return boolExpression;
+            condition.PrevNode = node;
+            return condition;
         }
     }
 }

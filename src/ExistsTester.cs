@@ -28,7 +28,7 @@ namespace Galdezo.NObject
 
 		internal QueryCondition SubqueryCondition(SelectQuery query)
 		{
-            OqlElement node = VectorElement.Create((IVectorExpr) query);
+            OqlElement node = VectorElement.Create(query);
 			node.Operator = Operators.Newline;
 			CurrNode = node;
 			ApplyOperator();

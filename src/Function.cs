@@ -16,7 +16,7 @@ namespace Galdezo.NObject
 			_strName					= name;
 			foreach(object item in paramsList)
 			{ 
-				_alParams.Add(item as object); 
+				_alParams.Add(item); 
 			} 
 		} 
 

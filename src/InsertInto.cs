@@ -113,7 +113,7 @@ namespace Galdezo.NObject
         /// <returns>A InsertQuery</returns>
         public InsertQuery Select(SelectQuery subQuery)
         {
-            OqlElement node = VectorElement.Create((IVectorExpr)subQuery, Operators.NoneBracket);
+            OqlElement node = VectorElement.Create(subQuery, Operators.NoneBracket);
             node.Operator = Operators.NoneBracket;
 
             CurrNode = node;

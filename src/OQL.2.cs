@@ -30,7 +30,7 @@ namespace Galdezo.NObject
         /// <returns>A From class.</returns>
         public static From SelectFrom(TableInfo table)
         {
-            return Select((IVectorExpr)table).From((IVectorExpr)table);
+            return Select(table).From(table);
         }
 
         /// <summary>

@@ -47,14 +47,14 @@ namespace Galdezo.NObject
 		/// <returns>逻辑判断表达式符</returns>
 		public QueryCondition And( IScalarExpr expression )
 		{
-			OqlElement xef = ScalarElement.Create( expression );
-			xef.Operator = Operators.BetweenAnd;
-			this.CurrNode = xef;
+			OqlElement node = ScalarElement.Create( expression );
+			node.Operator = Operators.BetweenAnd;
+			this.CurrNode = node;
 			ApplyOperator();
 
-			QueryCondition xmn = new QueryCondition();
-			xmn.PrevNode = CurrNode;
-			return xmn;
+			QueryCondition condition = new QueryCondition();
+			condition.PrevNode = CurrNode;
+			return condition;
 		}
 
 
@@ -65,14 +65,14 @@ namespace Galdezo.NObject
 		/// <returns>逻辑判断表达式符</returns>
 		public QueryCondition And( object value )
 		{
-			OqlElement xef = ScalarElement.Create( value );
-			xef.Operator = Operators.BetweenAnd;
-			this.CurrNode = xef;
+			OqlElement node = ScalarElement.Create( value );
+			node.Operator = Operators.BetweenAnd;
+			this.CurrNode = node;
 			ApplyOperator();
 
-			QueryCondition xmn = new QueryCondition();
-			xmn.PrevNode = CurrNode;
-			return xmn;
+			QueryCondition condition = new QueryCondition();
+			condition.PrevNode = CurrNode;
+			return condition;
 		}
 	}
 
@@ -88,14 +88,14 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式(End关键字)</returns>
 		public CaseEnd Else( IScalarExpr expression )
 		{
-			OqlElement xef = ScalarElement.Create( expression );
-			xef.Operator = Operators.Split;
-			this.CurrNode = xef;
+			OqlElement node = ScalarElement.Create( expression );
+			node.Operator = Operators.Split;
+			this.CurrNode = node;
 			ApplyOperator();
 
-			CaseEnd xmm = new CaseEnd();
-			xmm.PrevNode = CurrNode;
-			return xmm;
+			CaseEnd caseEnd = new CaseEnd();
+			caseEnd.PrevNode = CurrNode;
+			return caseEnd;
 		}
 
 		/// <summary>
@@ -105,14 +105,14 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式(End关键字)</returns>
 		public CaseEnd Else( object value )
 		{
-			OqlElement xef = ScalarElement.Create( value );
-			xef.Operator = Operators.Split;
-			this.CurrNode = xef;
+			OqlElement node = ScalarElement.Create( value );
+			node.Operator = Operators.Split;
+			this.CurrNode = node;
 			ApplyOperator();
 
-			CaseEnd xmm = new CaseEnd();
-			xmm.PrevNode = CurrNode;
-			return xmm;
+			CaseEnd caseEnd = new CaseEnd();
+			caseEnd.PrevNode = CurrNode;
+			return caseEnd;
 		}
 	}
 
@@ -127,14 +127,14 @@ namespace Galdezo.NObject
 		/// <returns>标准表达式</returns>
 		public CaseExpression End()
 		{
-			OqlElement xeg = EmptyElement.Create();
-			xeg.Operator = Operators.End;
-			this.CurrNode = xeg;
+			OqlElement node = EmptyElement.Create();
+			node.Operator = Operators.End;
+			this.CurrNode = node;
 			ApplyOperator();
 
-			CaseExpression xmm = new CaseExpression();
-			xmm.PrevNode = CurrNode;
-			return xmm;
+			CaseExpression caseExpression = new CaseExpression();
+			caseExpression.PrevNode = CurrNode;
+			return caseExpression;
 		}
 	}
 

@@ -68,19 +68,19 @@ namespace Galdezo.NObject
 				#region - operator(ValueElement) as(Count) -
 				public static explicit operator OqlAggregate.Functions.Count(ValueElement element)
 				{
-					return new OqlAggregate.Functions.Count((IScalarExpr)element);
+					return new OqlAggregate.Functions.Count(element);
 				}
 				#endregion
 				#region - operator(FieldInfo) as(Count) -
 				public static explicit operator OqlAggregate.Functions.Count(FieldInfo info)
 				{
-					return new OqlAggregate.Functions.Count((IScalarExpr)info);
+					return new OqlAggregate.Functions.Count(info);
 				}
 				#endregion
 				#region - operator(TableInfo) as(Count) -
 				public static explicit operator OqlAggregate.Functions.Count(TableInfo info)
 				{
-					return new OqlAggregate.Functions.Count((IVectorExpr)info);
+					return new OqlAggregate.Functions.Count(info);
 				}
 				#endregion
 

@@ -178,9 +178,7 @@ namespace Galdezo.NObject
 		#region - internal int GetIndex() -
 		internal int GetIndex()
 		{
-			OqlElementList instance = this.Owner;
-			
-			if(instance != null)
+			if(this.Owner != null)
 			{
 				return this.Owner.IndexOf(this);
 			}

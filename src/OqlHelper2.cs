@@ -295,11 +295,11 @@ namespace Galdezo.NObject
 						{
 							case DataType.Decimal: return decimal.Compare( Convert.ToDecimal( Value ), Convert.ToDecimal( value2.Value ) );
 							case DataType.Float:
-								double xc = Convert.ToDouble( Value ) - Convert.ToDouble( value2.Value );
-								return xc > 0 ? 1 : ( xc < 0 ? -1 : 0 );
+								double floatDifference = Convert.ToDouble( Value ) - Convert.ToDouble( value2.Value );
+								return floatDifference > 0 ? 1 : ( floatDifference < 0 ? -1 : 0 );
 							case DataType.Double:
-								double xd = Convert.ToDouble( Value ) - Convert.ToDouble( value2.Value );
-								return xd > 0 ? 1 : ( xd < 0 ? -1 : 0 );
+								double doubleDifference = Convert.ToDouble( Value ) - Convert.ToDouble( value2.Value );
+								return doubleDifference > 0 ? 1 : ( doubleDifference < 0 ? -1 : 0 );
 							default:
 								if ( value2.Type == DataType.Float || value2.Type == DataType.Double )
 									goto case DataType.Double;

@@ -34,9 +34,9 @@ namespace Galdezo.NObject
 			{
 				if ( _currNode == null )
 				{
-					OqlElement xoe = new EmptyElement();
-					xoe.Operator = Operators.None;
-					return xoe;
+					OqlElement empty = new EmptyElement();
+					empty.Operator = Operators.None;
+					return empty;
 				}
 
 				return _currNode;
@@ -106,7 +106,7 @@ namespace Galdezo.NObject
 						{
 							rootElement.Children.Add( PrevNode.Children[0] );
 						}
-						PrevNode.Children.Add( (OqlElement) rootElement);
+						PrevNode.Children.Add( rootElement);
 					}
 
 					if ( PrevNode is EmptyElement )
@@ -115,14 +115,14 @@ namespace Galdezo.NObject
 						return;
 					}
 
-					EmptyElement xef = new EmptyElement();
-					xef.Operator = PrevNode.Operator;
+					EmptyElement group = new EmptyElement();
+					group.Operator = PrevNode.Operator;
 					EnsureRoot( PrevNode );
-					PrevNode.Parent.Children.Insert( PrevNode.Index, xef );
+					PrevNode.Parent.Children.Insert( PrevNode.Index, group );
 					PrevNode.Parent.Children.Remove( PrevNode );
 					PrevNode.Operator = Operators.None;
-					xef.Children.Add( PrevNode );
-					xef.Children.Add( CurrNode );
+					group.Children.Add( PrevNode );
+					group.Children.Add( CurrNode );
 					return;
 				}
 
@@ -151,9 +151,9 @@ namespace Galdezo.NObject
 		{
 			if ( element.Parent == null )
 			{
-				EmptyElement xef = new EmptyElement();
-				xef.Operator = Operators.None;
-				xef.Children.Add( element );
+				EmptyElement root = new EmptyElement();
+				root.Operator = Operators.None;
+				root.Children.Add( element );
 			}
 			return element.Parent;
 		}
@@ -193,7 +193,7 @@ namespace Galdezo.NObject
 		public string ToString( CustomSqlBuilder sqlBuilder )
 		{
 			OqlConfig.Validate();
-			return BuildSql( (ISqlBuilder) sqlBuilder );
+			return BuildSql( sqlBuilder );
 		}
 
 		/// <summary>
@@ -209,10 +209,10 @@ namespace Galdezo.NObject
 		{
 			if ( element.Operator == oqlOperator ) return element;
 
-			foreach( OqlElement xoe in element.Children )
+			foreach( OqlElement child in element.Children )
 			{
-				OqlElement xef = FindElement( xoe, oqlOperator );
-				if ( xef != null ) return xef;
+				OqlElement found = FindElement( child, oqlOperator );
+				if ( found != null ) return found;
 			}
 
 			return null;
@@ -221,13 +221,13 @@ namespace Galdezo.NObject
 
 		private OqlElement FindClause( OqlOperator oqlOperator )
 		{
-			OqlElement xoe = FindElement( Node.Root, Operators.Select );
-			if ( xoe == null ) return null;
+			OqlElement selectClause = FindElement( Node.Root, Operators.Select );
+			if ( selectClause == null ) return null;
 
-			for ( int index = xoe.Index + 1; index < xoe.Parent.Children.Count; index++ )
+			for ( int index = selectClause.Index + 1; index < selectClause.Parent.Children.Count; index++ )
 			{
-				OqlElement xef = xoe.Parent.Children[index];
-				if ( xef.Operator == oqlOperator ) return xef;
+				OqlElement clause = selectClause.Parent.Children[index];
+				if ( clause.Operator == oqlOperator ) return clause;
 			}
 			return null;
 		}
@@ -243,12 +243,12 @@ namespace Galdezo.NObject
 		}
 		internal TableInfo GetFromTable()
 		{
-			OqlElement xoe = GetFromClause();
-			if ( xoe != null && xoe.Children.Count == 1 )
+			OqlElement fromClause = GetFromClause();
+			if ( fromClause != null && fromClause.Children.Count == 1 )
 			{
-				if ( xoe.GetNextSibling() != null && xoe.GetNextSibling().Operator.Symbol.EndsWith( "Join" ) ) return null;
+				if ( fromClause.GetNextSibling() != null && fromClause.GetNextSibling().Operator.Symbol.EndsWith( "Join" ) ) return null;
 
-				return xoe.Children.FirstNode is TableInfoElement ? ( xoe.Children.FirstNode as TableInfoElement ).TableInfo : null;
+				return fromClause.Children.FirstNode is TableInfoElement ? ( fromClause.Children.FirstNode as TableInfoElement ).TableInfo : null;
 			}
 
 			return null;
@@ -256,10 +256,10 @@ namespace Galdezo.NObject
 
 		internal OqlElement GetWhereCondition()
 		{
-			OqlElement xoe = GetWhereClause();
-			if ( xoe != null && xoe.Children.Count == 1 )
+			OqlElement whereClause = GetWhereClause();
+			if ( whereClause != null && whereClause.Children.Count == 1 )
 			{
-				return xoe.Children.FirstNode;
+				return whereClause.Children.FirstNode;
 			}
 			return null;
 		}

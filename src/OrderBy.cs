@@ -164,9 +164,9 @@ namespace Galdezo.NObject
 			OrderByDesc		another = new OrderByDesc();
 			another.PrevNode = base.CurrNode;
 
-			foreach(IScalarExpr another2 in expressions)
+			foreach(IScalarExpr x in expressions)
 			{
-				another = another.Order(another2);
+				another = another.Order(x);
 			}
 
 			return another;

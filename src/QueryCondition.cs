@@ -909,7 +909,7 @@ namespace Galdezo.NObject
 					SelectQuery query
 				)
 				{
-					OqlElement	node = VectorElement.Create((IVectorExpr)query);
+					OqlElement	node = VectorElement.Create(query);
 
 					node.Operator = Operators.Newline;
 					this.CurrNode = node;

@@ -10,13 +10,13 @@ namespace Galdezo.NObject
 		private ISqlBuilder _sqlBuilder;
 		private StringBuilder _buffer;
 		private bool _pending;
-		private readonly string _token1;
-		private readonly string _token2;
-		private readonly string _token3;
-		private readonly string _token4;
-		private readonly string _token5;
+		private readonly string _space;
+		private readonly string _openBracket;
+		private readonly string _closeBracket;
+		private readonly string _lineBreak;
+		private readonly string _dot;
 		private OqlElement _currentElement;
-		private bool _option1;
+		private bool _keepLineBreaks;
 		private bool _option2;
 		private bool _option3;
 
@@ -25,12 +25,12 @@ namespace Galdezo.NObject
 			_sqlBuilder = sqlBuilder;
 			_buffer = new StringBuilder();
 			_pending = false;
-			_token1 = " ";
-			_token2 = "(";
-			_token3 = ")";
-			_token4 = "\r\n";
-			_token5 = ".";
-			_option1 = keepLineBreaks;
+			_space = " ";
+			_openBracket = "(";
+			_closeBracket = ")";
+			_lineBreak = "\r\n";
+			_dot = ".";
+			_keepLineBreaks = keepLineBreaks;
 		}
 
 		#region - static methods -
@@ -79,11 +79,11 @@ namespace Galdezo.NObject
 
 			if ( oqlOperator != null && ( element.Index > 0 || oqlOperator.NeedChildren ) )
 			{
-				Append( _option1 ? oqlOperator.Symbol : oqlOperator.Symbol.Replace( _token4, _token1 ) );
+				Append( _keepLineBreaks ? oqlOperator.Symbol : oqlOperator.Symbol.Replace( _lineBreak, _space ) );
 			}
 			if ( NeedBrackets( element ) )
 			{
-				Append( _token2 );
+				Append( _openBracket );
 			}
 
 			PropertyBase property = element.GetProperty();
@@ -107,7 +107,7 @@ namespace Galdezo.NObject
 				{
 					_pending = false;
 				}
-				Append( _token2 );
+				Append( _openBracket );
 			}
 
 			foreach ( OqlElement child in element.Children )
@@ -117,11 +117,11 @@ namespace Galdezo.NObject
 
 			if ( block )
 			{
-				Append( _token3 );
+				Append( _closeBracket );
 			}
 			if ( NeedBrackets( element ) )
 			{
-				Append( _token3 );
+				Append( _closeBracket );
 			}
 		}
 
@@ -144,7 +144,7 @@ namespace Galdezo.NObject
 			{
 				return;
 			}
-			if ( _buffer.Length > 0 && _buffer[ _buffer.Length - 1 ] == _token2[0] )
+			if ( _buffer.Length > 0 && _buffer[ _buffer.Length - 1 ] == _openBracket[0] )
 			{
 				text = text.TrimStart();
 				if ( text.Length == 0 )
@@ -157,14 +157,14 @@ namespace Galdezo.NObject
 				char last = _buffer[ _buffer.Length - 1 ];
 				char first = text[0];
 				if ( !char.IsWhiteSpace( last ) && !char.IsWhiteSpace( first )
-					&& last != _token2[0] && last != _token5[0]
-					&& first != _token3[0] && first != ',' && first != _token5[0] )
+					&& last != _openBracket[0] && last != _dot[0]
+					&& first != _closeBracket[0] && first != ',' && first != _dot[0] )
 				{
-					_buffer.Append( _token1 );
+					_buffer.Append( _space );
 				}
 			}
 			_buffer.Append( text );
-			_pending = text != _token2;
+			_pending = text != _openBracket;
 		}
 
 		private static OqlOperator OperatorOf( OqlElement element )

@@ -18,10 +18,10 @@ namespace Galdezo.NObject
 
 			ApplyOperator();
 
-			QueryCondition		another = new QueryCondition();
-			another.PrevNode = base.CurrNode;
+			QueryCondition		condition = new QueryCondition();
+			condition.PrevNode = base.CurrNode;
 
-			return another;
+			return condition;
 		}
 		#endregion
 		#endregion

@@ -13,25 +13,25 @@ namespace Galdezo.NObject
 		/// <summary>
 		/// 比较运算
 		/// </summary>
-        public static BoolExpression operator %(ValueFunction valueFunction1, SelectQueryBase iScalarExpr2)
+        public static BoolExpression operator %(ValueFunction valueFunction1, SelectQueryBase subQuery)
 		{
 			BoolExpression expression = new BoolExpression();
 			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
 			left.Operator = Operators.In;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((IScalarExpr)iScalarExpr2);
+			OqlElement right = ScalarElement.Create((IScalarExpr)subQuery);
 			right.Operator = Operators.In;
 			expression.Children.Add(right);
 			return expression;
 		}
 
-        public BoolExpression In(SelectQueryBase iScalarExpr2)
+        public BoolExpression In(SelectQueryBase subQuery)
         {
 			BoolExpression expression = new BoolExpression();
 			OqlElement left = ScalarElement.Create((ScalarFunction)this);
 			left.Operator = Operators.In;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((IScalarExpr)iScalarExpr2);
+			OqlElement right = ScalarElement.Create((IScalarExpr)subQuery);
 			right.Operator = Operators.In;
 			expression.Children.Add(right);
 			return expression;
