@@ -284,8 +284,7 @@ namespace Galdezo.NObject {
             return (RelationInfo)HList()[i_index];
         }
         internal RelationInfo FindRelationByTable(TableInfo i_tableInfo) {
-            foreach (RelationInfo relationInfo_loopVariable in HList()) {
-                RelationInfo relationInfo = relationInfo_loopVariable;
+            foreach (RelationInfo relationInfo in HList()) {
                 if (object.ReferenceEquals(relationInfo.getParentTable(), i_tableInfo) || object.ReferenceEquals(relationInfo.getChildTable(), i_tableInfo)) {
                     return relationInfo;
                 }
@@ -649,11 +648,10 @@ namespace Galdezo.NObject {
         }
         public int IndexOf(string alias) {
             for (int r_count = Count, r_index = 0; r_index < r_count; r_index++) {
-                string v_1 = GetTableInfoAt(r_index).GetAlias();
-                string v_2 = alias;
-                bool setIndex = true;
+                string v_tableAlias = GetTableInfoAt(r_index).GetAlias();
+                bool ignoreCase = true;
                 do {
-                    if (string.Compare(v_1, v_2, setIndex) == 0) {
+                    if (string.Compare(v_tableAlias, alias, ignoreCase) == 0) {
                         return r_index;
                     }
                 } while (false);
@@ -722,27 +720,27 @@ namespace Galdezo.NObject {
         protected internal string BuildInsertSql(IDataObject dataObject, bool saveUnmodifiedFields) {
             DataField dataField;
             string r_sql = "INSERT INTO " + QuoteIdentifier(dataObject.GetDataObject().GetTableInfo().GetName()) + " " + CRLF() + CRLF() + "  ( ";
-            int v_fieldCount1 = 0;
+            int v_columnCount = 0;
             for (int loopTo = dataObject.GetDataObject().GetFieldValues().Count - 1, i_fieldIndex = 0; i_fieldIndex <= loopTo; i_fieldIndex++) {
                 dataField = dataObject.GetDataObject().GetFieldValues().GetIndex(i_fieldIndex);
                 if (IncludeInInsert(dataField, saveUnmodifiedFields)) {
-                    if (v_fieldCount1 > 0) {
+                    if (v_columnCount > 0) {
                         r_sql += ",";
                     }
                     r_sql += QuoteIdentifier(dataField.GetFieldInfo().GetName());
-                    v_fieldCount1 += 1;
+                    v_columnCount += 1;
                 }
             }
             r_sql += " ) " + CRLF() + "  VALUES" + CRLF() + "  ( ";
-            int v_fieldCount2 = 0;
-            for (int loopTo1 = dataObject.GetDataObject().GetFieldValues().Count - 1, i_fieldIndex = 0; i_fieldIndex <= loopTo1; i_fieldIndex++) {
+            int v_valueCount = 0;
+            for (int loopTo = dataObject.GetDataObject().GetFieldValues().Count - 1, i_fieldIndex = 0; i_fieldIndex <= loopTo; i_fieldIndex++) {
                 dataField = dataObject.GetDataObject().GetFieldValues().GetIndex(i_fieldIndex);
                 if (IncludeInInsert(dataField, saveUnmodifiedFields)) {
-                    if (v_fieldCount2 > 0) {
+                    if (v_valueCount > 0) {
                         r_sql += ",";
                     }
                     r_sql += DataFieldToSqlString(dataField);
-                    v_fieldCount2 += 1;
+                    v_valueCount += 1;
                 }
             }
             r_sql += " ) ";
@@ -778,8 +776,7 @@ namespace Galdezo.NObject {
         protected internal string BuildSelectSql(TableInfo tableInfo, string condition, bool onlyPrimaryKeyField) {
             string r_sql = "SELECT " + BuildSelectFieldListSql(tableInfo, onlyPrimaryKeyField) + " FROM ";
             r_sql += QuoteIdentifier(tableInfo.GetName());
-            string v_where = condition;
-            if (!(SqlHelper.IsNullOrEmpty(v_where))) {
+            if (!(SqlHelper.IsNullOrEmpty(condition))) {
                 r_sql = r_sql + " WHERE " + condition;
             }
             return r_sql;
@@ -845,7 +842,7 @@ namespace Galdezo.NObject {
                 return r_strText;
             }
             int v_fieldCount = 0;
-            for (int loopTo1 = tableInfo.GetFields().Count - 1, v_fieldInfoIndex = 0; v_fieldInfoIndex <= loopTo1; v_fieldInfoIndex++) {
+            for (int loopTo = tableInfo.GetFields().Count - 1, v_fieldInfoIndex = 0; v_fieldInfoIndex <= loopTo; v_fieldInfoIndex++) {
                 if (!tableInfo.GetFields().GetIndex(v_fieldInfoIndex).GetIsLazyLoad()) {
                     if (v_fieldCount > 0) {
                         r_strText += ",";
@@ -898,19 +895,17 @@ namespace Galdezo.NObject {
                         if (v_df.GetValue() is System.Array) {
                             if (!DataTypeHelper.IsBinary(v_df.GetFieldInfo().GetDataType()) || v_df.GetValue() is string[]) {
                                 r_sb.Append(" IN ( ");
-                                System.Array array_loopVariable = (System.Array)v_df.GetValue();
-                                int v_ai = 0;
-                                foreach (object o_loopVariable in array_loopVariable) {
-                                    if (v_ai > 0) {
+                                int v_arrayIndex = 0;
+                                foreach (object o in (System.Array)v_df.GetValue()) {
+                                    if (v_arrayIndex > 0) {
                                         r_sb.Append(" ,");
                                     }
-                                    object o = o_loopVariable;
                                     if (DataTypeHelper.IsString(v_df.GetFieldInfo().GetDataType())) {
                                         r_sb.Append(SqlHelper.SingleQuotes(o.ToString()));
                                     } else {
                                         r_sb.Append(o.ToString());
                                     }
-                                    v_ai += 1;
+                                    v_arrayIndex += 1;
                                 }
                                 r_sb.Append(" ) ");
                                 continue;
@@ -927,8 +922,7 @@ namespace Galdezo.NObject {
             return " \r\n";
         }
         protected internal void CheckPrimaryKeyValue(IDataObject dataObject) {
-            FieldInfoSet i = dataObject.GetDataObject().GetTableInfo().GetPrimaryKeys();
-            if (i.Count == 0) {
+            if (dataObject.GetDataObject().GetTableInfo().GetPrimaryKeys().Count == 0) {
                 throw new System.Exception("No primary key");
             }
         }
@@ -982,8 +976,7 @@ namespace Galdezo.NObject {
                     break;
                 }
             }
-            string r_sql = r_innerQueryOptStr + QuoteIdentifier(field.GetFieldInfo().GetName()) + " IN (" + CRLF() + BuildSelectMatchSql(v_foreignObject, true) + CRLF() + " ) ";
-            return r_sql;
+            return r_innerQueryOptStr + QuoteIdentifier(field.GetFieldInfo().GetName()) + " IN (" + CRLF() + BuildSelectMatchSql(v_foreignObject, true) + CRLF() + " ) ";
         }
         protected internal QueryParams QueryParams {
             get {
@@ -1022,9 +1015,7 @@ namespace Galdezo.NObject {
         /// <param name="tableInfo">The TableInfo that is to be used in the construction of a SQL string.</param>
         /// <returns>Returns a  SQL string for the given TableInfo.</returns>
         public string ToSqlString(TableInfo tableInfo) {
-            string r_schemaName = tableInfo.SchemaName;
-            string tv_tblName = "";
-            if (r_schemaName != tv_tblName) {
+            if (tableInfo.SchemaName != "") {
                 return QuoteIdentifier(tableInfo.SchemaName) + "." + QuoteIdentifier(tableInfo.Name);
             } else {
                 return QuoteIdentifier(tableInfo.Name);
@@ -1042,9 +1033,7 @@ namespace Galdezo.NObject {
             return true;
         }
         protected internal override string GetAutoIncrementValueString(IDataObject dataObject) {
-            TableInfo v_tableInfo = dataObject.GetDataObject().GetTableInfo();
-            FieldInfoBase autoIncrField = v_tableInfo.GetAutoIncrementField();
-            if (autoIncrField != null) {
+            if (dataObject.GetDataObject().GetTableInfo().GetAutoIncrementField() != null) {
                 return CRLF() + "SELECT @@IDENTITY AS " + QuoteIdentifier(dataObject.GetDataObject().GetTableInfo().GetAutoIncrementField().GetName()) + ";";
             }
             return string.Empty;
@@ -1082,9 +1071,7 @@ namespace Galdezo.NObject {
         /// <param name="tableInfo">The TableInfo that is to be used in the construction of a SQL string.</param>
         /// <returns>Returns a  SQL string for the given TableInfo.</returns>
         public string ToSqlString(TableInfo tableInfo) {
-            string r_schemaName = tableInfo.SchemaName;
-            string tv_tblName = "";
-            if (r_schemaName != tv_tblName) {
+            if (tableInfo.SchemaName != "") {
                 return DoubleQuotes(tableInfo.SchemaName) + "." + DoubleQuotes(tableInfo.Name);
             } else {
                 return DoubleQuotes(tableInfo.Name);
