@@ -212,9 +212,9 @@ namespace Galdezo.NObject
 			return ReadObjectSet(tableInfo, GetObjectReader(tableInfo, selectQuery, queryParams));
 		}
 
-		internal ObjectSet GetObjectSet(TableInfo tableInfo, IDataReader dataReader, bool useKeyIndex)
+		internal ObjectSet GetObjectSet(TableInfo tableInfo, IDataReader dataReader, bool useAlias)
 		{
-			return ReadObjectSet(tableInfo, GetObjectReader(tableInfo, dataReader, useKeyIndex));
+			return ReadObjectSet(tableInfo, GetObjectReader(tableInfo, dataReader, useAlias));
 		}
 
 		internal ObjectSet GetObjectSet(TableInfo tableInfo, SelectQuery selectQuery)

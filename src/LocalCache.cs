@@ -204,9 +204,9 @@ namespace Galdezo.NObject
             cacheSpace.Clear();
         }
 
-        internal override void ClearLocalCacheFor( TableInfo A_0 )
+        internal override void ClearLocalCacheFor( TableInfo tableInfo )
         {
-            InvalidateCache( A_0 );
+            InvalidateCache( tableInfo );
         }
 
         private void InvalidateCache( TableInfo tableInfo )
@@ -218,9 +218,9 @@ namespace Galdezo.NObject
             }
         }
 
-        internal void SetCacheSpace( ObjectSpace A_0 )
+        internal void SetCacheSpace( ObjectSpace cacheSpace )
         {
-            cacheSpace = A_0;
+            this.cacheSpace = cacheSpace;
         }
 
         internal void ExpireEntries()
@@ -233,15 +233,15 @@ namespace Galdezo.NObject
             }
         }
 
-        internal ObjectSet GetOrLoadCache( TableInfo A_0 )
+        internal ObjectSet GetOrLoadCache( TableInfo tableInfo )
         {
-            ObjectSet objectSet = FindCachedSet( A_0 );
-            if ( objectSet == null && IsLocalFull( A_0 ) )
+            ObjectSet objectSet = FindCachedSet( tableInfo );
+            if ( objectSet == null && IsLocalFull( tableInfo ) )
             {
                 isLoading = true;
                 try
                 {
-                    objectSet = GetInnerProvider().GetObjectSet( A_0, string.Empty, ( QueryParams )null );
+                    objectSet = GetInnerProvider().GetObjectSet( tableInfo, string.Empty, null );
                 }
                 finally
                 {
@@ -252,44 +252,44 @@ namespace Galdezo.NObject
             return objectSet;
         }
 
-        internal ObjectSet GetCachedSubSet( IDataObject A_0, bool A_1, FieldInfoBase A_2, bool A_3 )
+        internal ObjectSet GetCachedSubSet( IDataObject filterObject, bool isGetSelf, FieldInfoBase getField, bool cachedOnly )
         {
             ObjectSet objectSet = null;
-            if ( A_2 == null )
+            if ( getField == null )
             {
-                objectSet = A_3 ? FindCachedSet( A_0.GetDataObject().GetTableInfo() ) : GetOrLoadCache( A_0.GetDataObject().GetTableInfo() );
+                objectSet = cachedOnly ? FindCachedSet( filterObject.GetDataObject().GetTableInfo() ) : GetOrLoadCache( filterObject.GetDataObject().GetTableInfo() );
                 if ( objectSet == null )
                 {
                     return objectSet;
                 }
-                if ( A_1 )
+                if ( isGetSelf )
                 {
-                    IDataObject dataObject = CreateDataObject( A_0.GetDataObject().GetTableInfo() );
-                    int num = A_0.GetDataObject().GetFieldValues().Count;
-                    for ( int index = 0; index < num; ++index )
+                    IDataObject dataObject = CreateDataObject( filterObject.GetDataObject().GetTableInfo() );
+                    int fieldCount = filterObject.GetDataObject().GetFieldValues().Count;
+                    for ( int index = 0; index < fieldCount; ++index )
                     {
-                        if ( A_0.GetDataObject().GetFieldValues().GetIndex( index ).GetFieldInfo().GetIsPrimary() )
+                        if ( filterObject.GetDataObject().GetFieldValues().GetIndex( index ).GetFieldInfo().GetIsPrimary() )
                         {
-                            dataObject.GetDataObject().GetFieldValues().GetIndex( index ).SetValue( A_0.GetDataObject().GetFieldValues().GetIndex( index ).GetValue() );
+                            dataObject.GetDataObject().GetFieldValues().GetIndex( index ).SetValue( filterObject.GetDataObject().GetFieldValues().GetIndex( index ).GetValue() );
                         }
                     }
                     objectSet = objectSet.GetSubSet( dataObject );
                 }
                 else
                 {
-                    objectSet = objectSet.GetSubSet( A_0 );
+                    objectSet = objectSet.GetSubSet( filterObject );
                 }
             }
             return objectSet;
         }
 
-        internal virtual ObjectSet FindCachedSet( TableInfo A_0 )
+        internal virtual ObjectSet FindCachedSet( TableInfo tableInfo )
         {
-            if ( !IsLocalFull( A_0 ) )
+            if ( !IsLocalFull( tableInfo ) )
             {
                 return null;
             }
-            int index = cacheSpace.IndexOf( A_0 );
+            int index = cacheSpace.IndexOf( tableInfo );
             if ( index < 0 )
             {
                 return null;
@@ -297,29 +297,29 @@ namespace Galdezo.NObject
             return cacheSpace.GetAt( index );
         }
 
-        internal virtual bool IsLocalFull( TableInfo A_0 )
+        internal virtual bool IsLocalFull( TableInfo tableInfo )
         {
-            return A_0.GetCacheType() == CacheType.LocalFull;
+            return tableInfo.GetCacheType() == CacheType.LocalFull;
         }
 
-        internal override bool HasNewerVersion( TableInfo A_0, ObjectSet A_1 )
+        internal override bool HasNewerVersion( TableInfo tableInfo, ObjectSet objectSet )
         {
-            ObjectSet objectSet = GetOrLoadCache( A_0 );
-            if ( objectSet == null )
+            ObjectSet cachedSet = GetOrLoadCache( tableInfo );
+            if ( cachedSet == null )
             {
                 return false;
             }
-            return objectSet.GetLoadedAt() > A_1.GetLoadedAt();
+            return cachedSet.GetLoadedAt() > objectSet.GetLoadedAt();
         }
 
-        internal void AddCacheSet( ObjectSet A_0 )
+        internal void AddCacheSet( ObjectSet objectSet )
         {
-            GetObjectManager().TouchObjectSet( A_0 );
+            GetObjectManager().TouchObjectSet( objectSet );
         }
 
-        internal void RefreshCache( TableInfo A_0 )
+        internal void RefreshCache( TableInfo tableInfo )
         {
-            ObjectSet objectSet = GetOrLoadCache( A_0 );
+            ObjectSet objectSet = GetOrLoadCache( tableInfo );
             if ( objectSet != null )
             {
                 AddCacheSet( objectSet );

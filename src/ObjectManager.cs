@@ -114,18 +114,18 @@ namespace Galdezo.NObject
 
 		private void PostTransactionCommit()
 		{
-			foreach (DictionaryEntry t in modifiedObjectTable) 
+			foreach (DictionaryEntry entry in modifiedObjectTable) 
 			{
-				(t.Value as IDataObject).GetDataObject().AfterCommit();
+				(entry.Value as IDataObject).GetDataObject().AfterCommit();
 			}
 
-			ObjectSet t1;
+			ObjectSet objectSet;
 			DateTime now = DateTime.Now;
-			foreach (DictionaryEntry t in modifiedObjectSetTable) 
+			foreach (DictionaryEntry entry in modifiedObjectSetTable) 
 			{
-				t1 = (ObjectSet)(t.Value);
-				t1.SetLoadedAt(now);
-				t1.RemoveDeleted();
+				objectSet = (ObjectSet)(entry.Value);
+				objectSet.SetLoadedAt(now);
+				objectSet.RemoveDeleted();
 			}
 
 			modifiedObjectTable.Clear();
@@ -134,9 +134,9 @@ namespace Galdezo.NObject
 
 		private void PostTransactionRollback()
 		{
-			foreach (DictionaryEntry t in modifiedObjectTable) 
+			foreach (DictionaryEntry entry in modifiedObjectTable) 
 			{
-				(t.Value as IDataObject).GetDataObject().AfterRollback();
+				(entry.Value as IDataObject).GetDataObject().AfterRollback();
 			}
 
 			modifiedObjectTable.Clear();
@@ -245,7 +245,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		public ObjectReaderBase GetObjectReader(IDataObject filterObject)
 		{
-			return GetDataProvider().GetObjectReader(filterObject, false, (FieldInfoBase)null);
+			return GetDataProvider().GetObjectReader(filterObject, false, null);
 		}
 
 		public ObjectReaderBase GetObjectReader(TableInfo tableInfo)
@@ -393,7 +393,7 @@ namespace Galdezo.NObject
 
 		public void ExecuteCommand(string sql)
 		{
-			GetDataProvider().ExecuteNonQuery(sql, (QueryParams)null);
+			GetDataProvider().ExecuteNonQuery(sql, null);
 		}
 
 		internal void NotifyBeforeCommit(DataObject dataObject) 
@@ -458,14 +458,14 @@ namespace Galdezo.NObject
 			return GetDataProvider().SaveTableObjects(toTable, fromSet);
 		}
 
-		private ObjectReaderBase GetObjectReader(IDataObject filterObject, bool useKeyIndex, FieldInfoBase excludedField)
+		private ObjectReaderBase GetObjectReader(IDataObject filterObject, bool isGetSelf, FieldInfoBase excludedField)
 		{
-			return GetDataProvider().GetObjectReader(filterObject, useKeyIndex, excludedField);
+			return GetDataProvider().GetObjectReader(filterObject, isGetSelf, excludedField);
 		}
 
-		private ObjectSet GetObjectSet(TableInfo tableInfo, IDataReader dataReader, bool useKeyIndex)
+		private ObjectSet GetObjectSet(TableInfo tableInfo, IDataReader dataReader, bool useAlias)
 		{
-			return GetDataProvider().GetObjectSet(tableInfo, dataReader, useKeyIndex);
+			return GetDataProvider().GetObjectSet(tableInfo, dataReader, useAlias);
 		}
 
 		internal DataProviderBase GetDataProvider()

@@ -15,19 +15,19 @@ namespace Galdezo.NObject
 
         #region Constructor
 
-        internal ObjectReader( ConnectionProviderBase A_0, ObjectManager A_1, TableInfo A_2, IDataReader A_3, bool A_4 )
+        internal ObjectReader( ConnectionProviderBase connection, ObjectManager objectManager, TableInfo tableInfo, IDataReader dataReader, bool useAlias )
         {
-            connection = A_0;
-            objectManager = A_1;
-            tableInfo = A_2;
-            dataReader = A_3;
-            useAlias = A_4;
+            this.connection = connection;
+            this.objectManager = objectManager;
+            this.tableInfo = tableInfo;
+            this.dataReader = dataReader;
+            this.useAlias = useAlias;
             current = null;
             MapColumns();
         }
 
-        internal ObjectReader( ConnectionProviderBase A_0, ObjectManager A_1, TableInfo A_2, IDataReader A_3 )
-            : this( A_0, A_1, A_2, A_3, false )
+        internal ObjectReader( ConnectionProviderBase connection, ObjectManager objectManager, TableInfo tableInfo, IDataReader dataReader )
+            : this( connection, objectManager, tableInfo, dataReader, false )
         {
         }
 
@@ -63,8 +63,8 @@ namespace Galdezo.NObject
             }
             else
             {
-                int num1 = dataObject.GetDataObject().GetFieldValues().Count;
-                for ( int index = 0; index < num1; ++index )
+                int valueCount = dataObject.GetDataObject().GetFieldValues().Count;
+                for ( int index = 0; index < valueCount; ++index )
                 {
                     if ( dataObject.GetDataObject().GetTableInfo().GetFields().GetIndex( index ).GetIsLazyLoad() )
                     {
@@ -73,13 +73,12 @@ namespace Galdezo.NObject
                 }
             }
             int fieldCount = dataReader.FieldCount;
-            for ( int index1 = 0; index1 < fieldCount; ++index1 )
+            for ( int column = 0; column < fieldCount; ++column )
             {
-                if ( columnMap[ index1 ] >= 0 )
+                if ( columnMap[ column ] >= 0 )
                 {
-                    DataField dataField = dataObject.GetDataObject().GetFieldValues().GetIndex( columnMap[ index1 ] );
-                    object obj = dataReader[ index1 ];
-                    dataField.LoadValue( obj );
+                    DataField dataField = dataObject.GetDataObject().GetFieldValues().GetIndex( columnMap[ column ] );
+                    dataField.LoadValue( dataReader[ column ] );
                     dataField.AcceptValue();
                 }
             }
@@ -102,11 +101,11 @@ namespace Galdezo.NObject
             return dataReader.Read();
         }
 
-        internal override bool ReadNext( IDataObject A_0, FieldInfoBase A_1 )
+        internal override bool ReadNext( IDataObject dataObject, FieldInfoBase getField )
         {
             if ( Advance() )
             {
-                current = DoRead( A_0, A_1 );
+                current = DoRead( dataObject, getField );
                 return true;
             }
             return false;

@@ -24,8 +24,7 @@ namespace Galdezo.NObject
 		/// <returns>The mapping info object.</returns>
 		internal TableInfo GetTableInfo()
 		{
-			TableInfo info = _info;
-			while(info != null) return _info;
+			while(_info != null) return _info;
 
 			if(Count > 0) return GetItemAt(0).GetDataObject().GetTableInfo();
 			return null;
@@ -79,10 +78,7 @@ namespace Galdezo.NObject
 		{
 			for(int i=Count-1; i>=0; i--)
 			{
-				IDataObject item = GetItemAt(i);
-				DataObject o= item.GetDataObject();
-
-				if(o.IsDeleted )
+				if(GetItemAt(i).GetDataObject().IsDeleted )
 					RemoveAt(i);
 			}
 		}
@@ -317,11 +313,10 @@ namespace Galdezo.NObject
 		{
 			if(Count>0)
 			{
-				TableInfo fieldInfo = this.GetTableInfo();
-				if(fieldInfo!=null)
+				TableInfo tableInfo = this.GetTableInfo();
+				if(tableInfo!=null)
 				{
-					ObjectOrderComparer comp = new ObjectOrderComparer(fieldInfo,orderBy);
-					this.InnerList.Sort(comp);
+					this.InnerList.Sort(new ObjectOrderComparer(tableInfo,orderBy));
 				}
 			}
 		}
@@ -449,8 +444,7 @@ namespace Galdezo.NObject
 			{
                 IDataObject current = GetItemAt(i);
                 DataObject dataObject = current.GetDataObject();
-                IDataObject filter = filterObject;
-                if (dataObject.Match(filter))
+                if (dataObject.Match(filterObject))
                 {
                     objectSet.Insert(0, current);
                     OperateObjectIf(op, current, i);
@@ -518,8 +512,7 @@ namespace Galdezo.NObject
 			for(int i = Count, j=0; j<i; ++j)
 			{
 				DataObject current = this.GetItemAt(j).GetDataObject();
-                IDataObject filter = filterObject;
-				if(current.Match(filter))
+				if(current.Match(filterObject))
 					return GetItemAt(j);
 			}
 

@@ -22,32 +22,29 @@ namespace Galdezo.NObject
 
 		internal static ObjectSpace ReadFilteredObjectSpace(String xmlFile, ObjectManager objMgr, SchemaInfo schema, TableInfo tableInfo)
 		{			
-			ObjectSpace objsp = null;
-			
 			XmlDocument xmlDoc = new XmlDocument();
 			xmlDoc.XmlResolver = null;
 			xmlDoc.Load(xmlFile);
-			XmlNode node1 = xmlDoc.ChildNodes[0];
-			while(String.Compare(node1.Name,"ObjectSpace",true) != 0)
+			XmlNode spaceNode = xmlDoc.ChildNodes[0];
+			while(String.Compare(spaceNode.Name,"ObjectSpace",true) != 0)
 			{
-				node1 = node1.NextSibling;
-				if (node1 == null)
+				spaceNode = spaceNode.NextSibling;
+				if (spaceNode == null)
 				{
 					ThrowInvalidFormat();
 				}
 			}
 
 			ObjectSpace rtnObjSpace = new ObjectSpace(schema);
-			objsp = rtnObjSpace;
-			for(int i = 0; i<node1.ChildNodes.Count; i++)
+			for(int i = 0; i<spaceNode.ChildNodes.Count; i++)
 			{
-				XmlNode node2 = node1.ChildNodes[i];
-				if(String.Compare(node2.Name,"ObjectSet",true) != 0)
+				XmlNode setNode = spaceNode.ChildNodes[i];
+				if(String.Compare(setNode.Name,"ObjectSet",true) != 0)
 				{
 					ThrowInvalidFormat();
 				}
 
-				TableInfo curTableInfo = schema.TableByAlias(node2.Attributes["Name"].Value);
+				TableInfo curTableInfo = schema.TableByAlias(setNode.Attributes["Name"].Value);
 				if (tableInfo==null || Object.Equals(tableInfo,curTableInfo))
 				{
 					if (curTableInfo == null)
@@ -57,26 +54,26 @@ namespace Galdezo.NObject
 				
 					ObjectSet os = new ObjectSet(curTableInfo);
 					rtnObjSpace.Add(os);
-					for(int j = 0; j<node2.ChildNodes.Count; j++)
+					for(int j = 0; j<setNode.ChildNodes.Count; j++)
 					{
-						XmlNode node3 = node2.ChildNodes[j];
-						if(String.Compare(node3.Name,"Object",true) != 0)
+						XmlNode objectNode = setNode.ChildNodes[j];
+						if(String.Compare(objectNode.Name,"Object",true) != 0)
 						{
 							ThrowInvalidFormat();
 						}
 						IDataObject dobj = objMgr.CreateTableObject(curTableInfo);
 						os.Add(dobj);
-						for(int k = 0; k<node3.Attributes.Count; k++)
+						for(int k = 0; k<objectNode.Attributes.Count; k++)
 						{
-							XmlNode node4 = node3.Attributes[k];
+							XmlNode attribute = objectNode.Attributes[k];
 
-							DataField dataField = dobj.GetDataObject().Fields.FieldByAlias(node4.Name);
+							DataField dataField = dobj.GetDataObject().Fields.FieldByAlias(attribute.Name);
 							if(dataField == null)
 							{
 								ThrowInvalidFormat();
 							}
 							DataType dataType = dataField.GetFieldInfo().GetDataType();
-							if (node4.Value == null || node4.Value == string.Empty)
+							if (attribute.Value == null || attribute.Value == string.Empty)
 							{
 								if (!dataField.GetFieldInfo().IsNullable)
 								{
@@ -84,7 +81,7 @@ namespace Galdezo.NObject
 								}
 								else
 								{
-									if (node4.Value == string.Empty && (dataType == DataType.String || dataType == DataType.Text || dataType == DataType.Binary || dataType == DataType.Blob))
+									if (attribute.Value == string.Empty && (dataType == DataType.String || dataType == DataType.Text || dataType == DataType.Binary || dataType == DataType.Blob))
 									{
 										ProcNullableField(dataType,dataField);
 									}
@@ -96,7 +93,7 @@ namespace Galdezo.NObject
 								{
 									try
 									{
-										dataField.Value = Boolean.Parse(node4.Value);
+										dataField.Value = Boolean.Parse(attribute.Value);
 									}
 									catch
 									{
@@ -105,22 +102,22 @@ namespace Galdezo.NObject
 								}
 								else if(dataType == DataType.Binary || dataType == DataType.Blob)
 								{
-									dataField.Value = Convert.FromBase64String(node4.Value);
+									dataField.Value = Convert.FromBase64String(attribute.Value);
 								}
 								else if(dataType == DataType.Guid)
 								{
-									dataField.Value = new Guid(node4.Value);
+									dataField.Value = new Guid(attribute.Value);
 								}
 								else
 								{
-									dataField.Value = node4.Value;
+									dataField.Value = attribute.Value;
 								}
 							}
 						}
 					}
 				}
 			}
-			return objsp;
+			return rtnObjSpace;
 		}
 
 		private static void ProcNullableField(DataType dataType,DataField dataField)
@@ -166,8 +163,7 @@ namespace Galdezo.NObject
 		{
 			ObjectSpace objectSpace = ReadFilteredObjectSpace(xmlFile,objectManager,tableInfo.GetOwner(),tableInfo);
 
-			int num = objectSpace.Count;
-			if(num==0)
+			if(objectSpace.Count==0)
 			{
 				return new ObjectSet(tableInfo);
 			}
@@ -238,44 +234,44 @@ namespace Galdezo.NObject
 			string xml = string.Empty;
 
 			XmlDocument xmlDoc = new XmlDocument();
-			XmlNode n1 = xmlDoc.CreateElement("ObjectSpace");
-			xmlDoc.AppendChild(n1);
+			XmlNode spaceNode = xmlDoc.CreateElement("ObjectSpace");
+			xmlDoc.AppendChild(spaceNode);
 
-			int num1 = objectSpace.Count;
-			for(int i = 0; i<num1; i++)
+			int setCount = objectSpace.Count;
+			for(int i = 0; i<setCount; i++)
 			{
 				ObjectSet objectSet = objectSpace[i];
 				if (objectSet.Count>0||objectSet.GetTableInfo() != null)
 				{
-					XmlNode n2 = n1.AppendChild(xmlDoc.CreateElement("ObjectSet"));
+					XmlNode setNode = spaceNode.AppendChild(xmlDoc.CreateElement("ObjectSet"));
 					if(objectSet.GetTableInfo() != null)
 					{
-						n2.Attributes.Append(xmlDoc.CreateAttribute("Name")).Value = objectSet.GetTableInfo().GetAlias();
+						setNode.Attributes.Append(xmlDoc.CreateAttribute("Name")).Value = objectSet.GetTableInfo().GetAlias();
 					}
 				
-					int num2 = objectSet.Count;
-					for(int j = 0;j<num2;j++)
+					int objectCount = objectSet.Count;
+					for(int j = 0;j<objectCount;j++)
 					{
 						IDataObject dataObject = objectSet.GetItemAt(j);
 						if(j==0)
 						{
-							n2.Attributes.Append(xmlDoc.CreateAttribute("Name")).Value = dataObject.GetDataObject().INFO.GetAlias();
+							setNode.Attributes.Append(xmlDoc.CreateAttribute("Name")).Value = dataObject.GetDataObject().INFO.GetAlias();
 						}
 
-						XmlNode n3 = n2.AppendChild(xmlDoc.CreateElement("Object"));
-						int num3 = dataObject.GetDataObject().Fields.Count;
-						for(int k = 0; k<num3; k++)
+						XmlNode objectNode = setNode.AppendChild(xmlDoc.CreateElement("Object"));
+						int fieldCount = dataObject.GetDataObject().Fields.Count;
+						for(int k = 0; k<fieldCount; k++)
 						{
 							DataField dataField = dataObject.GetDataObject().Fields[k];
 							if (!dataField.IsLazyLoad)
 							{
 								if (dataField.GetFieldInfo().GetDataType() == DataType.Binary || dataField.GetFieldInfo().GetDataType() == DataType.Blob)
 								{
-									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
+									objectNode.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
 								}
 								else
 								{
-									n3.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
+									objectNode.Attributes.Append(xmlDoc.CreateAttribute(dataField.GetFieldInfo().GetAlias())).Value = dataField.ValueString;
 								}
 							}
 						}
