@@ -1,11 +1,12 @@
 using System;
+using System.Collections;
 
 namespace Galdezo.NObject
 {
 	/// <summary>
 	/// The FieldInfoSet class stores a count of members and a list of FieldInfoBase references.
 	/// </summary>
-	public class FieldInfoSet : Collection
+	public class FieldInfoSet : CollectionBase
 	{
 		protected internal FieldInfoSet()
 		{
@@ -16,7 +17,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		internal FieldInfoBase GetIndex(int index)
 		{
-			return (FieldInfoBase)HList()[index];
+			return (FieldInfoBase)InnerList[index];
 		}
 
 		/// <summary>
@@ -24,7 +25,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		internal int CalcOrdinal(FieldInfoBase fieldInfo)
 		{
-			return HList().Add(fieldInfo);
+			return InnerList.Add(fieldInfo);
 		}
 
 		/// <summary>

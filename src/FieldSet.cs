@@ -1,18 +1,19 @@
 using System;
+using System.Collections;
 
 namespace Galdezo.NObject
 {
 	/// <summary>
 	/// The FieldSet class holds the DataField objects of a DataObject, one for each field of its table, in the order of the fields.
 	/// </summary>
-	public class FieldSet : Collection
+	public class FieldSet : CollectionBase
 	{
 		internal FieldSet(DataObject owner)
 		{
 			FieldInfoSet fieldInfos = owner.GetTableInfo().GetFields();
 			for(int count = fieldInfos.Count, index = 0; index < count; index++)
 			{
-				HList().Add(new DataField(owner, fieldInfos.GetIndex(index)));
+				InnerList.Add(new DataField(owner, fieldInfos.GetIndex(index)));
 			}
 		}
 
@@ -21,7 +22,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		internal DataField GetIndex(int index)
 		{
-			return (DataField)HList()[index];
+			return (DataField)InnerList[index];
 		}
 
 		/// <summary>

@@ -1,6 +1,6 @@
 namespace Galdezo.NObject {
     /// <summary>The IndexInfoSet class stores a count of members and a list of IndexInfo references.</summary>
-    public class IndexInfoSet : Collection {
+    public class IndexInfoSet : System.Collections.CollectionBase {
         protected internal IndexInfoSet() {
         }
         /// <summary>Retrieves IndexInfo object from this IndexInfoSet which location in the collection corresponds to the specified index value.</summary>
@@ -15,25 +15,25 @@ namespace Galdezo.NObject {
         /// <param name="indexInfo">The IndexInfo object queried for in this IndexInfoSet.</param>
         /// <returns>The index of the indexInfo param in this IndexInfoSet, if found; otherwise, -1.</returns>
         public int IndexOf(IndexInfo indexInfo) {
-            return HList().IndexOf(indexInfo);
+            return InnerList.IndexOf(indexInfo);
         }
         /// <summary>Determines whether this IndexInfoSet contains the IndexInfo object specified.</summary>
         /// <param name="indexInfo">The IndexInfo object queried for in this IndexInfoSet.</param>
         /// <returns>True if the specified IndexInfo is in this IndexInfoSet; otherwise, false.</returns>
         public bool Contains(IndexInfo indexInfo) {
-            return HList().Contains(indexInfo);
+            return InnerList.Contains(indexInfo);
         }
         internal IndexInfo GetIndexInfoAt(int i_index) {
-            return (IndexInfo)HList()[i_index];
+            return (IndexInfo)InnerList[i_index];
         }
         internal int AddIndexInfo(IndexInfo i_indexInfo) {
-            return HList().Add(i_indexInfo);
+            return InnerList.Add(i_indexInfo);
         }
         internal void InsertIndexInfo(int i_index, IndexInfo i_indexInfo) {
-            HList().Insert(i_index, i_indexInfo);
+            InnerList.Insert(i_index, i_indexInfo);
         }
         internal void RemoveIndexInfo(IndexInfo i_indexInfo) {
-            HList().Remove(i_indexInfo);
+            InnerList.Remove(i_indexInfo);
         }
     }
     public class RelationInfo {
@@ -202,7 +202,7 @@ namespace Galdezo.NObject {
         }
     }
     /// <summary>The FieldInfoPairSet class stores a count of members and a list of FieldInfoPair references.</summary>
-    public class FieldInfoPairSet : Collection {
+    public class FieldInfoPairSet : System.Collections.CollectionBase {
         protected internal FieldInfoPairSet() {
         }
         /// <summary>Retrieves FieldInfoPair object from this FieldInfoPairSet which location in the collection corresponds to the specified index value.</summary>
@@ -217,25 +217,25 @@ namespace Galdezo.NObject {
         /// <param name="fieldInfoPair">The FieldInfoPair object to be queried for in this FieldInfoPairSet.</param>
         /// <returns>The ordinal position in this FieldInfoPairSet where fieldInfoPair was found otherwise a return value of -1 indicates that element was not found.</returns>
         public int IndexOf(FieldInfoPair fieldInfoPair) {
-            return HList().IndexOf(fieldInfoPair);
+            return InnerList.IndexOf(fieldInfoPair);
         }
         /// <summary>Determines whether this FieldInfoPairSet contains the FieldInfoPair specified.</summary>
         /// <param name="fieldInfoPair">The FieldInfoPair object to be queried for in this FieldInfoPairSet.</param>
         /// <returns>True if the specified FieldInfoPair exists in this FieldInfoPairSet; otherwise, false.</returns>
         public bool Contains(FieldInfoPair fieldInfoPair) {
-            return HList().Contains(fieldInfoPair);
+            return InnerList.Contains(fieldInfoPair);
         }
         internal FieldInfoPair GetFieldInfoPairAt(int i_index) {
-            return (FieldInfoPair)HList()[i_index];
+            return (FieldInfoPair)InnerList[i_index];
         }
         internal int AddFieldInfoPair(FieldInfoPair i_fieldInfoPair) {
-            return HList().Add(i_fieldInfoPair);
+            return InnerList.Add(i_fieldInfoPair);
         }
         internal void InsertFieldInfoPair(int i_index, FieldInfoPair i_fieldInfoPair) {
-            HList().Insert(i_index, i_fieldInfoPair);
+            InnerList.Insert(i_index, i_fieldInfoPair);
         }
         internal void RemoveFieldInfoPair(FieldInfoPair i_fieldInfoPair) {
-            HList().Remove(i_fieldInfoPair);
+            InnerList.Remove(i_fieldInfoPair);
         }
     }
     public class ParentRelationInfo : RelationInfo {
@@ -269,7 +269,7 @@ namespace Galdezo.NObject {
         }
     }
     /// <summary>The RelationInfoSet class stores a count of members and a list of RelationInfo references.</summary>
-    public class RelationInfoSet : Collection {
+    public class RelationInfoSet : System.Collections.CollectionBase {
         protected internal RelationInfoSet() {
         }
         /// <summary>Retrieves RelationInfo from this RelationInfoSet which location in the collection corresponds to the index specified.</summary>
@@ -281,10 +281,10 @@ namespace Galdezo.NObject {
             }
         }
         internal RelationInfo GetRelationInfoAt(int i_index) {
-            return (RelationInfo)HList()[i_index];
+            return (RelationInfo)InnerList[i_index];
         }
         internal RelationInfo FindRelationByTable(TableInfo i_tableInfo) {
-            foreach (RelationInfo relationInfo in HList()) {
+            foreach (RelationInfo relationInfo in InnerList) {
                 if (object.ReferenceEquals(relationInfo.getParentTable(), i_tableInfo) || object.ReferenceEquals(relationInfo.getChildTable(), i_tableInfo)) {
                     return relationInfo;
                 }
@@ -303,22 +303,22 @@ namespace Galdezo.NObject {
         /// <param name="relationInfo">The RelationInfo object to be queried for in this RelationInfoSet.</param>
         /// <returns>The ordinal position in this RelationInfoSet where relationInfo was found otherwise a return value of -1 indicates that element was not found.</returns>
         public int IndexOf(RelationInfo relationInfo) {
-            return HList().IndexOf(relationInfo);
+            return InnerList.IndexOf(relationInfo);
         }
         /// <summary>Determines whether this RelationInfoSet contains the RelationInfo specified.</summary>
         /// <param name="relationInfo">The RelationInfo object queried for in this RelationInfoSet.</param>
         /// <returns>True if the specified RelationInfo is in this RelationInfoSet; otherwise, false.</returns>
         public bool Contains(RelationInfo relationInfo) {
-            return HList().Contains(relationInfo);
+            return InnerList.Contains(relationInfo);
         }
         internal int AddRelationInfo(RelationInfo i_relationInfo) {
-            return HList().Add(i_relationInfo);
+            return InnerList.Add(i_relationInfo);
         }
         internal void InsertRelationInfo(int i_index, RelationInfo i_relationInfo) {
-            HList().Insert(i_index, i_relationInfo);
+            InnerList.Insert(i_index, i_relationInfo);
         }
         internal void RemoveRelationInfo(RelationInfo i_relationInfo) {
-            HList().Remove(i_relationInfo);
+            InnerList.Remove(i_relationInfo);
         }
     }
     /// <summary>The SchemaInfo class stores the name and tables defined for a database schema.</summary>
@@ -610,7 +610,7 @@ namespace Galdezo.NObject {
         }
     }
     /// <summary>The TableInfoSet class stores a count of members and a list of TableInfo references.</summary>
-    public class TableInfoSet : ReadOnlyCollection {
+    public class TableInfoSet : System.Collections.ReadOnlyCollectionBase {
         public TableInfoSet() {
         }
         /// <summary>Retrieves TableInfo from this TableInfoSet whose alias matches the specified alias value.</summary>
@@ -634,7 +634,7 @@ namespace Galdezo.NObject {
             return GetByAlias(alias);
         }
         internal TableInfo GetTableInfoAt(int index) {
-            return (TableInfo)HList()[index];
+            return (TableInfo)InnerList[index];
         }
         internal TableInfo GetByAlias(string alias) {
             int index = IndexOf(alias);
@@ -644,7 +644,7 @@ namespace Galdezo.NObject {
             return null;
         }
         public bool Contains(TableInfo tableInfo) {
-            return HList().Contains(tableInfo);
+            return InnerList.Contains(tableInfo);
         }
         public int IndexOf(string alias) {
             for (int r_count = Count, r_index = 0; r_index < r_count; r_index++) {
@@ -659,16 +659,16 @@ namespace Galdezo.NObject {
             return -1;
         }
         public int IndexOf(TableInfo tableInfo) {
-            return HList().IndexOf(tableInfo);
+            return InnerList.IndexOf(tableInfo);
         }
         internal int AddTableInfo(TableInfo i_tableInfo) {
-            return HList().Add(i_tableInfo);
+            return InnerList.Add(i_tableInfo);
         }
         internal void InsertTableInfo(int i_index, TableInfo i_tableInfo) {
-            HList().Insert(i_index, i_tableInfo);
+            InnerList.Insert(i_index, i_tableInfo);
         }
         internal void RemoveTableInfo(TableInfo i_tableInfo) {
-            HList().Remove(i_tableInfo);
+            InnerList.Remove(i_tableInfo);
         }
     }
     public class TableQuery : ITableQuery, IOqlVectorExpr, IVectorExpr {

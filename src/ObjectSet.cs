@@ -4,7 +4,7 @@ using System.Collections;
 
 namespace Galdezo.NObject
 {
-	public partial class ObjectSet : Collection
+	public partial class ObjectSet : CollectionBase
 	{
 		private TableInfo _info;
 		private DateTime _lastUpdateTime;

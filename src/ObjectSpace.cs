@@ -1,11 +1,12 @@
 using System;
+using System.Collections;
 
 namespace Galdezo.NObject
 {
 	/// <summary>
 	/// 对象集空间: 按表保存的一组对象集
 	/// </summary>
-	public class ObjectSpace : Collection
+	public class ObjectSpace : CollectionBase
 	{
 		public ObjectSpace()
 		{
