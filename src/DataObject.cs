@@ -36,7 +36,7 @@ namespace Galdezo.NObject
 			return m_fieldValues;
 		}
 
-		internal void P_SetObjectManager(ObjectManager objectManager)
+		internal void SetObjectManager(ObjectManager objectManager)
 		{
 			m_objectManager = objectManager;
 		}
@@ -166,7 +166,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		public bool Refresh()
 		{
-			ObjectReaderBase reader = GetObjectManager().GetDataProvider().GetObjectReader(this, true, (FieldInfoBase)null);
+			ObjectReaderBase reader = GetObjectManager().GetDataProvider().GetObjectReader(this, true, null);
 			try
 			{
 				return reader.ReadNext(this, null);

@@ -2,7 +2,7 @@ namespace Galdezo.NObject
 {
 	public class DeleteQuery: OqlQuery
 	{
-		internal DeleteFrom DeleteFrom3(TableInfo table)
+		internal DeleteFrom DeleteFrom(TableInfo table)
 		{
             OqlElement node = EmptyElement.Create();
 			node.Operator = Operators.DeleteFrom;
@@ -14,7 +14,7 @@ namespace Galdezo.NObject
 			return elem.SetTable(table);
 		}
 
-		internal DeleteFrom DeleteFrom2(string table)
+		internal DeleteFrom DeleteFrom(string table)
 		{
             OqlElement node = EmptyElement.Create();
 			node.Operator = Operators.DeleteFrom;

@@ -372,7 +372,7 @@ namespace Galdezo.NObject {
         private string m_schemaName;
         internal IDataObject CreateDataObject(ObjectManager i_objectManager) {
             IDataObject dataObject = NewDataObject();
-            dataObject.GetDataObject().P_SetObjectManager(i_objectManager);
+            dataObject.GetDataObject().SetObjectManager(i_objectManager);
             return dataObject;
         }
         internal virtual bool IsCacheable() {

@@ -214,8 +214,8 @@ namespace Galdezo.NObject
 		}
 		#endregion		
 
-		#region - internal int ComputeLevel2() -
-		internal int ComputeLevel2()
+		#region - internal int ComputePriorityLevel() -
+		internal int ComputePriorityLevel()
 		{
 			if(this.IsRoot)
 			{
@@ -224,7 +224,7 @@ namespace Galdezo.NObject
 
 			if(this.Parent.IsSplit == true)
 			{
-				return this.Parent.Level2 ;
+				return this.Parent.PriorityLevel ;
 			}
 			
 			if(this.Parent != null 
@@ -232,10 +232,10 @@ namespace Galdezo.NObject
 				&& this.Operator.PriorityNo == this.Parent.Operator.PriorityNo
 				)
 			{
-				return this.Parent.Level2 ;
+				return this.Parent.PriorityLevel ;
 			}
 			
-			return this.Parent.Level2 + 1;
+			return this.Parent.PriorityLevel + 1;
 		}
 		#endregion
 
@@ -363,10 +363,10 @@ namespace Galdezo.NObject
 		}
 		#endregion		
 
-		#region - internal int Level2 {get;} -
-		internal int Level2
+		#region - internal int PriorityLevel {get;} -
+		internal int PriorityLevel
 		{
-			get { return ComputeLevel2(); }
+			get { return ComputePriorityLevel(); }
 		}
 		#endregion
 
@@ -650,7 +650,7 @@ namespace Galdezo.NObject
 		#endregion			
 
 		private int    _nPriority;
-		private bool   _isAddictive		= false;
+		private bool   _isBracketed		= false;
 		private bool   _bNeedParentheses	= false;
 		private bool   _bNeedChildren		= false;
 		private string _strSymbol			= string.Empty;
@@ -662,34 +662,34 @@ namespace Galdezo.NObject
 			hashtable.Add(sqlOperator, this);
 		}
 		#endregion			
-		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol) -
-		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol)
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol)
 			: this(hashtable, sqlOperator)
 		{
-			_nPriority = nonPriority;
+			_nPriority = priority;
 			_strSymbol = symbol;
 		}
 		#endregion
 
-		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren) -
-		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren ) 
-			:this(hashtable, sqlOperator, nonPriority,symbol) 
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren ) 
+			:this(hashtable, sqlOperator, priority,symbol) 
 		{
 			_bNeedChildren	= needChildren;
 		}
 		#endregion	
-		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses) -
-		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses) 
-			: this(hashtable, sqlOperator, nonPriority, symbol, needChildren) 
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren, bool needParentheses) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren, bool needParentheses) 
+			: this(hashtable, sqlOperator, priority, symbol, needChildren) 
 		{
 			_bNeedParentheses = needParentheses;
 		}
 		#endregion
-		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses, bool isCalc) -
-		internal OqlOperator(Hashtable hashtable, string sqlOperator, int nonPriority, string symbol, bool needChildren, bool needParentheses, bool isCalc) 
-			: this(hashtable, sqlOperator, nonPriority, symbol, needChildren, needParentheses) 
+		#region - internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren, bool needParentheses, bool isBracketed) -
+		internal OqlOperator(Hashtable hashtable, string sqlOperator, int priority, string symbol, bool needChildren, bool needParentheses, bool isBracketed) 
+			: this(hashtable, sqlOperator, priority, symbol, needChildren, needParentheses) 
 		{
-			_isAddictive = isCalc;
+			_isBracketed = isBracketed;
 		}
 		#endregion
 		
@@ -754,13 +754,13 @@ namespace Galdezo.NObject
 		}
 		#endregion
 
-		#region - internal bool GetIsAddictive() -
+		#region - internal bool GetIsBracketed() -
 		/// <summary>
 		/// True when the children of the element are written in brackets (Function, Fields, Values).
 		/// </summary>
-		internal bool GetIsAddictive()
+		internal bool GetIsBracketed()
 		{
-			return _isAddictive;
+			return _isBracketed;
 		}
 		#endregion
 
@@ -792,10 +792,10 @@ namespace Galdezo.NObject
 		}
 		#endregion
 
-		#region - internal bool IsAddictive { get; } -
-		internal bool IsAddictive
+		#region - internal bool IsBracketed { get; } -
+		internal bool IsBracketed
 		{
-			get{ return GetIsAddictive(); }
+			get{ return GetIsBracketed(); }
 		}
 		#endregion
 	}

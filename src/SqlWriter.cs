@@ -199,7 +199,7 @@ namespace Galdezo.NObject
 		/// </summary>
 		private static bool IsBlock( OqlElement element )
 		{
-			if ( OperatorOf( element ).IsAddictive || element is TesterElement )
+			if ( OperatorOf( element ).IsBracketed || element is TesterElement )
 			{
 				return true;
 			}

@@ -212,8 +212,8 @@ namespace Galdezo.NObject.Tests
 			OqlElement leaf = new EmptyElement();
 			leaf.Operator = Operators.Or;
 			bare.Children.Add(leaf);
-			Assert.Equal(1, bare.Level2);
-			Assert.Equal(1, leaf.Level2);
+			Assert.Equal(1, bare.PriorityLevel);
+			Assert.Equal(1, leaf.PriorityLevel);
 		}
 
 		[Fact]
