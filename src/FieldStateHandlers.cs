@@ -54,9 +54,9 @@ namespace Galdezo.NObject
 			return DoError("Save");
 		}
 
-		protected internal int ValueIndex(FieldState AState)
+		protected internal int ValueIndex(FieldState state)
 		{
-			return FieldStateManager.ValueIndex(AState);
+			return FieldStateManager.ValueIndex(state);
 		}
 
 		protected internal int ValueIndex(FieldStateData State)
@@ -239,10 +239,10 @@ namespace Galdezo.NObject
 		public FieldStateManager()
 		{
 			Handlers = new StateHandlerBase[4];
-			Handlers[0] = new CommitedStateHandler();
-			Handlers[1] = new ModifiedStateHandler();
-			Handlers[2] = new UncommitedStateHandler();
-			Handlers[3] = new NewStateHandler();
+			Handlers[(int)FieldState.New] = new CommitedStateHandler();
+			Handlers[(int)FieldState.Uncommited] = new ModifiedStateHandler();
+			Handlers[(int)FieldState.Modified] = new UncommitedStateHandler();
+			Handlers[(int)FieldState.Commited] = new NewStateHandler();
 		}
 
 		/// <summary>
@@ -298,7 +298,7 @@ namespace Galdezo.NObject
 		{
 			if(Instance.GetHandler(stateData).Modify(stateData))
 			{
-				stateData[2] = Value;
+				stateData[ValueIndex(FieldState.Modified)] = Value;
 			}
 		}
 

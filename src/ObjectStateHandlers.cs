@@ -233,11 +233,11 @@ namespace Galdezo.NObject
 		public ObjectStateManager()
 		{
 			Handlers = new ObjectStateHandlerBase[5];
-			Handlers[0] = new LoadObjectStateHandler();
-			Handlers[1] = new ExistingObjectStateHandler();
-			Handlers[2] = new NewObjectStateHandler();
-			Handlers[3] = new DeleteObjectStateHandler();
-			Handlers[4] = new UncommitedObjectStateHandler();
+			Handlers[(int)ObjectState.New] = new LoadObjectStateHandler();
+			Handlers[(int)ObjectState.Uncommited] = new ExistingObjectStateHandler();
+			Handlers[(int)ObjectState.Modified] = new NewObjectStateHandler();
+			Handlers[(int)ObjectState.Commited] = new DeleteObjectStateHandler();
+			Handlers[(int)ObjectState.Deleted] = new UncommitedObjectStateHandler();
 		}
 
 		/// <summary>

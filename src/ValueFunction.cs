@@ -16,7 +16,7 @@ namespace Galdezo.NObject
         public static BoolExpression operator %(ValueFunction valueFunction1, SelectQueryBase subQuery)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.In;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create((IScalarExpr)subQuery);
@@ -28,7 +28,7 @@ namespace Galdezo.NObject
         public BoolExpression In(SelectQueryBase subQuery)
         {
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)this);
+			OqlElement left = ScalarElement.Create(this);
 			left.Operator = Operators.In;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create((IScalarExpr)subQuery);
@@ -43,7 +43,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Equal;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -57,7 +57,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.NotEqual;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -71,7 +71,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Greater;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -85,7 +85,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Lesser;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -99,7 +99,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -113,7 +113,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -127,7 +127,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(ValueFunction valueFunction1, object object2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -141,7 +141,7 @@ namespace Galdezo.NObject
         public BoolExpression Like(object object2)
         {
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)this);
+			OqlElement left = ScalarElement.Create(this);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -156,7 +156,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Equal;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -170,7 +170,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.NotEqual;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -184,7 +184,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Greater;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -198,7 +198,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Lesser;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -212,7 +212,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -226,7 +226,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -240,7 +240,7 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -254,7 +254,7 @@ namespace Galdezo.NObject
         public  BoolExpression  Like(ValueExpression valueExpression2)
         {
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)this);
+			OqlElement left = ScalarElement.Create(this);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -268,10 +268,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Equal;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Equal;
 			expression.Children.Add(right);
 			return expression;
@@ -282,10 +282,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.NotEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.NotEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -296,10 +296,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Greater;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Greater;
 			expression.Children.Add(right);
 			return expression;
@@ -310,10 +310,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Lesser;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Lesser;
 			expression.Children.Add(right);
 			return expression;
@@ -324,10 +324,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -338,10 +338,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -352,10 +352,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Like;
 			expression.Children.Add(right);
 			return expression;
@@ -366,10 +366,10 @@ namespace Galdezo.NObject
         public BoolExpression Like(FieldInfo fieldInfo2)
         {
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)this);
+			OqlElement left = ScalarElement.Create(this);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Like;
 			expression.Children.Add(right);
 			return expression;
@@ -381,10 +381,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator ==(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Equal;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Equal;
 			expression.Children.Add(right);
 			return expression;
@@ -395,10 +395,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator !=(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.NotEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.NotEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -409,10 +409,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Greater;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Greater;
 			expression.Children.Add(right);
 			return expression;
@@ -423,10 +423,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Lesser;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Lesser;
 			expression.Children.Add(right);
 			return expression;
@@ -437,10 +437,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator >=(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -451,10 +451,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator <=(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -465,10 +465,10 @@ namespace Galdezo.NObject
 		public static BoolExpression operator %(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Like;
 			expression.Children.Add(right);
 			return expression;
@@ -479,10 +479,10 @@ namespace Galdezo.NObject
         public BoolExpression Like(ValueFunction valueFunction2)
         {
 			BoolExpression expression = new BoolExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)this);
+			OqlElement left = ScalarElement.Create(this);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Like;
 			expression.Children.Add(right);
 			return expression;
@@ -496,7 +496,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Equal;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Equal;
 			expression.Children.Add(right);
 			return expression;
@@ -510,7 +510,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.NotEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.NotEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -524,7 +524,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Greater;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Greater;
 			expression.Children.Add(right);
 			return expression;
@@ -538,7 +538,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Lesser;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Lesser;
 			expression.Children.Add(right);
 			return expression;
@@ -552,7 +552,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.GreaterOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -566,7 +566,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.LesserOrEqual;
 			expression.Children.Add(right);
 			return expression;
@@ -580,7 +580,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Like;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Like;
 			expression.Children.Add(right);
 			return expression;
@@ -592,10 +592,10 @@ namespace Galdezo.NObject
         public static ValueExpression operator +(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Add;
 			expression.Children.Add(right);
 			return expression;
@@ -606,10 +606,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Subtract;
 			expression.Children.Add(right);
 			return expression;
@@ -620,10 +620,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Multiply;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Multiply;
 			expression.Children.Add(right);
 			return expression;
@@ -634,10 +634,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(ValueFunction valueFunction1, FieldInfo fieldInfo2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Divide;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((FieldInfoBase)fieldInfo2);
+			OqlElement right = ScalarElement.Create(fieldInfo2);
 			right.Operator = Operators.Divide;
 			expression.Children.Add(right);
 			return expression;
@@ -648,7 +648,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(ValueFunction valueFunction1, object object2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -662,7 +662,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(ValueFunction valueFunction1, object object2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -676,7 +676,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(ValueFunction valueFunction1, object object2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Multiply;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -690,7 +690,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(ValueFunction valueFunction1, object object2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Divide;
 			expression.Children.Add(left);
 			OqlElement right = ScalarElement.Create(object2);
@@ -704,7 +704,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -718,7 +718,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -732,7 +732,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Multiply;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -746,7 +746,7 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(ValueFunction valueFunction1, ValueExpression valueExpression2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Divide;
 			expression.Children.Add(left);
 			OqlElement right = ValueElement.New(valueExpression2);
@@ -763,7 +763,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Add;
 			expression.Children.Add(right);
 			return expression;
@@ -777,7 +777,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Subtract;
 			expression.Children.Add(right);
 			return expression;
@@ -791,7 +791,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Multiply;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Multiply;
 			expression.Children.Add(right);
 			return expression;
@@ -805,7 +805,7 @@ namespace Galdezo.NObject
 			OqlElement left = ScalarElement.Create(object1);
 			left.Operator = Operators.Divide;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Divide;
 			expression.Children.Add(right);
 			return expression;
@@ -816,10 +816,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator +(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Add;
 			expression.Children.Add(right);
 			return expression;
@@ -830,10 +830,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator -(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Add;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Subtract;
 			expression.Children.Add(right);
 			return expression;
@@ -844,10 +844,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator *(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Multiply;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Multiply;
 			expression.Children.Add(right);
 			return expression;
@@ -858,10 +858,10 @@ namespace Galdezo.NObject
 		public static ValueExpression operator /(ValueFunction valueFunction1, ValueFunction valueFunction2)
 		{
 			ValueExpression expression = new ValueExpression();
-			OqlElement left = ScalarElement.Create((ScalarFunction)valueFunction1);
+			OqlElement left = ScalarElement.Create(valueFunction1);
 			left.Operator = Operators.Divide;
 			expression.Children.Add(left);
-			OqlElement right = ScalarElement.Create((ScalarFunction)valueFunction2);
+			OqlElement right = ScalarElement.Create(valueFunction2);
 			right.Operator = Operators.Divide;
 			expression.Children.Add(right);
 			return expression;
