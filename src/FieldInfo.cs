@@ -239,26 +239,26 @@ namespace Galdezo.NObject
 			return expr;
 		}
 
-		public static BoolExpression operator %(FieldInfo fieldInfo1, SelectQueryBase iScalarExpr2)
+		public static BoolExpression operator %(FieldInfo fieldInfo1, SelectQueryBase subQuery)
 		{
 			BoolExpression expr = new BoolExpression();
 			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(fieldInfo1);
 			oqlElement1.Operator = Operators.In;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)iScalarExpr2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)subQuery);
 			oqlElement2.Operator = Operators.In;
 			expr.Children.Add(oqlElement2);
 
 			return expr;
 		}
 
-		public BoolExpression In(SelectQueryBase iScalarExpr2)
+		public BoolExpression In(SelectQueryBase subQuery)
 		{
 			BoolExpression expr = new BoolExpression();
 			OqlElement oqlElement1 = Galdezo.NObject.ScalarElement.Create(this);
 			oqlElement1.Operator = Operators.In;
 			expr.Children.Add(oqlElement1);
-			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)iScalarExpr2);
+			OqlElement oqlElement2 = Galdezo.NObject.ScalarElement.Create((IScalarExpr)subQuery);
 			oqlElement2.Operator = Operators.In;
 			expr.Children.Add(oqlElement2);
 

@@ -56,14 +56,14 @@ namespace Galdezo.NObject
 			return Pair(new BoolExpression(), ValueElement.New(this), Operators.Like, ValueElement.New(valueExpression2), Operators.Like);
 		}
 
-		public static BoolExpression operator %(ValueExpression valueExpression1, SelectQueryBase query)
+		public static BoolExpression operator %(ValueExpression valueExpression1, SelectQueryBase subQuery)
 		{
-			return Pair(new BoolExpression(), ValueElement.New(valueExpression1), Operators.In, Galdezo.NObject.ScalarElement.Create((IScalarExpr)query), Operators.In);
+			return Pair(new BoolExpression(), ValueElement.New(valueExpression1), Operators.In, Galdezo.NObject.ScalarElement.Create((IScalarExpr)subQuery), Operators.In);
 		}
 
-		public BoolExpression In(SelectQueryBase query)
+		public BoolExpression In(SelectQueryBase subQuery)
 		{
-			return Pair(new BoolExpression(), ValueElement.New(this), Operators.In, Galdezo.NObject.ScalarElement.Create((IScalarExpr)query), Operators.In);
+			return Pair(new BoolExpression(), ValueElement.New(this), Operators.In, Galdezo.NObject.ScalarElement.Create((IScalarExpr)subQuery), Operators.In);
 		}
 
 		public static BoolExpression operator ==(ValueExpression valueExpression1, FieldInfo fieldInfo2)
